@@ -526,7 +526,7 @@ namespace PS21_Configuration
             try
             {
                 hDeviceInfo = Api.SetupDiGetClassDevs(ref Guid, null, IntPtr.Zero, Api.DIGCF_PRESENT | Api.DIGCF_DEVICEINTERFACE);
-                if (hDeviceInfo.ToInt32() == Api.INVALID_HANDLE_VALUE)
+                if (hDeviceInfo.ToInt64() == Api.INVALID_HANDLE_VALUE)
                 {
                     // Could not get class devices
                     throw new DeviceNotificationException(string.Format("{0} API (SetupDiGetClassDevs) Last Error: {1}", MethodBase.GetCurrentMethod(), Api.GetLastError()));
@@ -571,7 +571,7 @@ namespace PS21_Configuration
                                                      MethodBase.GetCurrentMethod(), Api.GetLastError()));
                     }
 
-                    IntPtr pDevicePathName = new IntPtr(pHidInterfaceDetailData.ToInt32() + 4);
+                    IntPtr pDevicePathName = new IntPtr(pHidInterfaceDetailData.ToInt64() + 4);
 
                     DevicePathNames.Add(Marshal.PtrToStringAuto(pDevicePathName));
 

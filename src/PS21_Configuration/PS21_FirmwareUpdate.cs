@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using PS21_Configuration.Properties;
-using USBInterface;
 
 namespace PS21_Configuration
 {

@@ -866,7 +866,7 @@ namespace PS21_Configuration
         {
             Byte[] setBuff = new Byte[1];
 
-            setBuff[0] = (Byte)(vol * 2);
+            setBuff[0] = (Byte)(SByte)(vol * 2);
             m_AudioController.SetFeatureReport(c_nFeatureReportOutputVolume, setBuff);
         }
 
@@ -888,7 +888,7 @@ namespace PS21_Configuration
             Byte[] setBuff = new Byte[c_nReportCompressorSize];
 
             setBuff[0] = 0x00;
-            setBuff[1] = (Byte)(Threshold * 2);
+            setBuff[1] = (Byte)(SByte)(Threshold * 2);
             setBuff[2] = (Byte)(Ratio * 10);
             setBuff[3] = (Byte)(AttackRate / 2);
             setBuff[4] = (Byte)(ReleaseRate / 10);
@@ -994,7 +994,7 @@ namespace PS21_Configuration
         {
             Byte[] setBuff = new Byte[c_nReportEQSize];
 
-            setBuff[0] = (Byte)(Level * 2);
+            setBuff[0] = (Byte)(SByte)(Level * 2);
             setBuff[1] = (Byte)(Q * 10);
             setBuff[2] = (Byte)(Frequency >> 8);
             setBuff[3] = (Byte)(Frequency & 0xFF);
@@ -1065,8 +1065,8 @@ namespace PS21_Configuration
         {
             Byte[] setBuff = new Byte[c_nReportSpeakerOffsetsSize];
 
-            setBuff[0] = (Byte)(LeftRightSpeaker * 2);
-            setBuff[1] = (Byte)(Subwoofer * 2);
+            setBuff[0] = (Byte)(SByte)(LeftRightSpeaker * 2);
+            setBuff[1] = (Byte)(SByte)(Subwoofer * 2);
             m_AudioController.SetFeatureReport(c_nFeatureReportSpeakerOffsets, setBuff);
         }
 
@@ -1340,7 +1340,7 @@ namespace PS21_Configuration
             Byte[] setBuff = new Byte[c_nReportPowerSaveSize];
 
             setBuff[0] = Delay;
-            setBuff[1] = (Byte)Threshold;
+            setBuff[1] = (Byte)(SByte)Threshold;
             m_AudioController.SetFeatureReport(c_nFeatureReportPowerSave, setBuff);
         }
 

@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+
+namespace PS21_Configuration
+{
+    /// <summary>
+    /// Help > About: the program and the firmware versions of the connected amplifier.
+    /// </summary>
+    public partial class AboutBox : Form
+    {
+        public AboutBox()
+        {
+            InitializeComponent();
+            SetVersion("N/A", "N/A", "N/A", "N/A");
+        }
+
+        /// <summary>
+        /// Shows the four firmware versions ("N/A" when no amplifier is connected).
+        /// </summary>
+        public void SetVersion(string AppVersion, string DspVersion, string HwVersion, string BootloaderVersion)
+        {
+            AppVersionLabel.Text = "CPU firmware: " + AppVersion;
+            Dsp1VersionLabel.Text = "DSP 1 firmware: " + DspVersion;
+            Dsp2VersionLabel.Text = "DSP 2 firmware: " + HwVersion;
+            BootloaderVersionLabel.Text = "Bootloader firmware: " + BootloaderVersion;
+        }
+    }
+}

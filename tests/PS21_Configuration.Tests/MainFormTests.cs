@@ -1,0 +1,84 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PS21_Configuration.Tests
+{
+    /// <summary>
+    /// Start and preset files: the main window with no amplifier attached.
+    /// </summary>
+    public class MainFormTests
+    {
+        [Fact]
+        public void StartsWithTheDefaultsAndNoLinkUp()
+        {
+            MainForm Form = Ui.StartMainForm();
+            try
+            {
+                Assert.Equal(116, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
+                Assert.Equal(125m, Ui.Get<NumericUpDown>(Form, "CrossoverLeftRightFreqNumericUpDown").Value);
+                Assert.Equal("250", Ui.Run(() => Ui.Get<ComboBox>(Form, "Mid1EQComboBox").Text));
+                foreach (string Light in new[] { "ComUSBLight", "ComSerialLight", "ComNetworkLight" })
+                {
+                    Assert.Equal(Color.White, Ui.Get<Control>(Form, Light).ForeColor);
+                }
+                Assert.Contains("N/A", Ui.Get<AboutBox>(Form, "m_AboutBoxDialog").Controls[1].Text);
+            }
+            finally
+            {
+                Ui.Run(Form.Close);
+            }
+        }
+
+        [Fact]
+        public void PresetFileSavedFromTheControlsRestoresThem()
+        {
+            MainForm Form = Ui.StartMainForm();
+            string FileName = Path.GetTempFileName();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value = 96;
+                    Ui.Get<NumericUpDown>(Form, "CompressorThresholdNumericUpDown").Value = -12.5m;
+                    Ui.Get<ComboBox>(Form, "HighEQComboBox").SelectedIndex = 27;
+                    Ui.Get<TrackBar>(Form, "LowEQTrackBar").Value = 10;
+                    Ui.Get<RadioButton>(Form, "Crossover40HzHighPassOnRadioButton").Checked = true;
+                });
+                ((AmpParameters)Ui.Call(Form, "GetGUISettings")).Serialize(FileName);
+
+                Ui.Call(Form, "InitGUI", new AmpParameters());
+                Assert.Equal(116, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
+
+                Ui.Call(Form, "InitGUI", new AmpParameters().Deserialize(FileName));
+                Assert.Equal(96, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
+                Assert.Equal(-12.5m, Ui.Get<NumericUpDown>(Form, "CompressorThresholdNumericUpDown").Value);
+                Assert.Equal(27, Ui.Run(() => Ui.Get<ComboBox>(Form, "HighEQComboBox").SelectedIndex));
+                Assert.Equal(10, Ui.Get<TrackBar>(Form, "LowEQTrackBar").Value);
+                Assert.True(Ui.Get<RadioButton>(Form, "Crossover40HzHighPassOnRadioButton").Checked);
+            }
+            finally
+            {
+                File.Delete(FileName);
+                Ui.Run(Form.Close);
+            }
+        }
+
+        [Fact]
+        public void DamagedPresetFileIsRefused()
+        {
+            string FileName = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(FileName, "<AmpParameters><OutputVolume>loud</OutputVolume>");
+                Assert.Throws<InvalidOperationException>(() => new AmpParameters().Deserialize(FileName));
+            }
+            finally
+            {
+                File.Delete(FileName);
+            }
+        }
+    }
+}
