@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,11 +14,25 @@ namespace PS21_Configuration.Tests
     public class MainFormTests
     {
         [Fact]
-        public void StartsWithTheDefaultsAndNoLinkUp()
+        public void FirstStartWritesTheParameterFileThenShowsTheDefaultsWithNoLinkUp()
         {
-            MainForm Form = Ui.StartMainForm();
+            FieldInfo Instance = typeof(AppParameters).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static);
+            File.Delete("PS21_Parameters.xml");
+            Instance.SetValue(null, null);
+            Task<string> Message = Ui.AnswerMessageBox(DialogResult.OK);
+            MainForm Form = Ui.Run(() =>
+            {
+                MainForm Started = new MainForm();
+                Started.Show();
+                return Started;
+            });
             try
             {
+                Assert.Contains("PS21_Parameters.xml", Message.Result);
+                Assert.True(File.Exists("PS21_Parameters.xml"));
+                Instance.SetValue(null, null);
+                string Unused = null;
+                Assert.False(AppParameters.Instance.UsingDefaultParameters(ref Unused));
                 Assert.Equal(116, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
                 Assert.Equal(125m, Ui.Get<NumericUpDown>(Form, "CrossoverLeftRightFreqNumericUpDown").Value);
                 Assert.Equal("250", Ui.Run(() => Ui.Get<ComboBox>(Form, "Mid1EQComboBox").Text));

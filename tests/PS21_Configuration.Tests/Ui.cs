@@ -1,7 +1,11 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace PS21_Configuration.Tests
 {
@@ -15,6 +19,10 @@ namespace PS21_Configuration.Tests
 
         private static Form StartUiThread()
         {
+            // the program keeps its parameter file, and the USB stand-in its plug file, in the working directory
+            string WorkDirectory = Path.Combine(Path.GetTempPath(), "PS21_Tests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(WorkDirectory);
+            Directory.SetCurrentDirectory(WorkDirectory);
             Form Host = null;
             ManualResetEvent Ready = new ManualResetEvent(false);
             Thread UiThread = new Thread(() =>
@@ -85,6 +93,54 @@ namespace PS21_Configuration.Tests
                 Thread.Sleep(50);
             }
             return false;
+        }
+
+        /// <summary>
+        /// When a form whose type is named TypeName is shown (a modal dialog that the program
+        /// opens, for instance "MessageBoxForm"), runs Act on it on the UI thread. The task ends
+        /// with the form, or with null when none was shown within TimeoutMs.
+        /// </summary>
+        public static Task<Form> WhenShown(string TypeName, Action<Form> Act, int TimeoutMs = 15000)
+        {
+            return Task.Run(() =>
+            {
+                DateTime End = DateTime.Now.AddMilliseconds(TimeoutMs);
+                while (DateTime.Now < End)
+                {
+                    Form Shown = Run(() =>
+                    {
+                        foreach (Form Open in Application.OpenForms)
+                        {
+                            if ((Open.GetType().Name == TypeName) && Open.Visible)
+                            {
+                                Act(Open);
+                                return Open;
+                            }
+                        }
+                        return null;
+                    });
+                    if (Shown != null)
+                    {
+                        return Shown;
+                    }
+                    Thread.Sleep(50);
+                }
+                return null;
+            });
+        }
+
+        /// <summary>
+        /// Answers the next message box with Answer; the task ends with its text (null when none came).
+        /// </summary>
+        public static async Task<string> AnswerMessageBox(DialogResult Answer, int TimeoutMs = 15000)
+        {
+            string Text = null;
+            await WhenShown("MessageBoxForm", Box =>
+            {
+                Text = (string)Box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Box);
+                Box.DialogResult = Answer;
+            }, TimeoutMs);
+            return Text;
         }
     }
 }
