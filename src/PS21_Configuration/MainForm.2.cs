@@ -487,14 +487,18 @@ namespace PS21_Configuration
 
 		private void Amp_SerialBaudRateChanged(int Rate)
 		{
-			m_SerialPortConfigForm.Parameters.BaudRate = Rate;
+			SerialPortParameters Params = m_SerialPortConfigForm.Parameters;
+			Params.BaudRate = Rate;
+			m_SerialPortConfigForm.Parameters = Params;
 		}
 
 		private void Amp_SerialParametersChanged(Parity eParity, int DataBits, StopBits eStopBits, Handshake eHandshake)
 		{
-			m_SerialPortConfigForm.Parameters.eParity = eParity;
-			m_SerialPortConfigForm.Parameters.DataBits = DataBits;
-			m_SerialPortConfigForm.Parameters.eStopBits = eStopBits;
+			SerialPortParameters Params = m_SerialPortConfigForm.Parameters;
+			Params.eParity = eParity;
+			Params.DataBits = DataBits;
+			Params.eStopBits = eStopBits;
+			m_SerialPortConfigForm.Parameters = Params;
 		}
 
 		private void SerialToolStripMenuItem_Click(object sender, EventArgs e)
