@@ -17,12 +17,21 @@ namespace PS21_Configuration
 			InputVolumeAnalogMuteButton.BackColor = Params.AnalogInputMute ? Color.Red : Control.DefaultBackColor;
 			InputVolumeDigitalMuteButton.BackColor = Params.DigitalInputMute ? Color.Red : Control.DefaultBackColor;
 
+			// as Amp_PowerSaveDelayChanged does: Off before a delay of 0 (it lowers the minimum to 0), On after
+			// the delay, and neither handler may replace the delay by its own
+			bool AmpChangedPowerSaveDelay = m_AmpChangedPowerSaveDelay;
+			m_AmpChangedPowerSaveDelay = true;
+			if (Params.PowerSaveDelay == 0)
+				PowerSaveOffRadioButton.Checked = true;
+			m_AmpChangedPowerSaveDelay = AmpChangedPowerSaveDelay;
 			PowerSaveDelayNumericUpDown.Value = Params.PowerSaveDelay;
 			PowerSaveThresholdNumericUpDown.Value = (decimal)Params.PowerSaveThreshold;
+			m_AmpChangedPowerSaveDelay = true;
 			if (PowerSaveDelayNumericUpDown.Value == 0)
 				PowerSaveOffRadioButton.Checked = true;
 			else
 				PowerSaveOnRadioButton.Checked = true;
+			m_AmpChangedPowerSaveDelay = false;
 
 			SpeakerOffsetsLeftRightNumericUpDown.Value = (decimal)Params.LeftRightSpeakerOffset;
 			SpeakerOffsetsSubNumericUpDown.Value = (decimal)Params.SubSpeakerOffset;

@@ -62,11 +62,14 @@ namespace PS21_Configuration.Tests
                     Ui.Get<ComboBox>(Form, "HighEQComboBox").SelectedIndex = 27;
                     Ui.Get<TrackBar>(Form, "LowEQTrackBar").Value = 10;
                     Ui.Get<RadioButton>(Form, "Crossover40HzHighPassOnRadioButton").Checked = true;
+                    Ui.Get<RadioButton>(Form, "PowerSaveOnRadioButton").Checked = true;
+                    Ui.Get<NumericUpDown>(Form, "PowerSaveDelayNumericUpDown").Value = 45;
                 });
                 ((AmpParameters)Ui.Call(Form, "GetGUISettings")).Serialize(FileName);
 
                 Ui.Call(Form, "InitGUI", new AmpParameters());
                 Assert.Equal(116, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
+                Assert.True(Ui.Get<RadioButton>(Form, "PowerSaveOffRadioButton").Checked);
 
                 Ui.Call(Form, "InitGUI", new AmpParameters().Deserialize(FileName));
                 Assert.Equal(96, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
@@ -74,6 +77,8 @@ namespace PS21_Configuration.Tests
                 Assert.Equal(27, Ui.Run(() => Ui.Get<ComboBox>(Form, "HighEQComboBox").SelectedIndex));
                 Assert.Equal(10, Ui.Get<TrackBar>(Form, "LowEQTrackBar").Value);
                 Assert.True(Ui.Get<RadioButton>(Form, "Crossover40HzHighPassOnRadioButton").Checked);
+                Assert.Equal(45m, Ui.Get<NumericUpDown>(Form, "PowerSaveDelayNumericUpDown").Value);
+                Assert.True(Ui.Get<RadioButton>(Form, "PowerSaveOnRadioButton").Checked);
             }
             finally
             {

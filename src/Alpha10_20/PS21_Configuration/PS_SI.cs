@@ -341,6 +341,8 @@ namespace PS21_Configuration
             // Wait until the response thread is done before going on
             do
             {
+                // let the reader's Control.Invoke calls through while waiting
+                System.Windows.Forms.Application.DoEvents();
             } while (m_ResponseThread != null);
         }
 
