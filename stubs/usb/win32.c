@@ -191,7 +191,7 @@ typedef struct
     int manual_reset;
 } object;
 
-#define c_nObjects 64
+#define c_nObjects 4096          /* the program never closes its read events: room for a long session */
 
 /* preparsed data given by HidD_GetPreparsedData */
 typedef struct preparsed
