@@ -378,6 +378,7 @@ namespace PS21_Configuration
 			{
 				m_AmpChangedInputVolumeOffsetDigital = true;
 				InputVolumeOffsetDigitalNumericUpDown.Value = (decimal)Volume;
+				m_AmpChangedInputVolumeOffsetDigital = false;
 			}
 		}
 
@@ -392,6 +393,7 @@ namespace PS21_Configuration
 			{
 				m_AmpChangedInputVolumeOffsetAnalog = true;
 				InputVolumeOffsetAnalogNumericUpDown.Value = (decimal)Volume;
+				m_AmpChangedInputVolumeOffsetAnalog = false;
 			}
 		}
 
@@ -513,6 +515,7 @@ namespace PS21_Configuration
 					InputVolumeDigitalMuteButton.BackColor = Color.Red;
 				else
 					InputVolumeDigitalMuteButton.BackColor = Control.DefaultBackColor;
+				m_AmpChangedInputMuteDigital = false;
 			}
 		}
 
@@ -530,6 +533,7 @@ namespace PS21_Configuration
 					InputVolumeAnalogMuteButton.BackColor = Color.Red;
 				else
 					InputVolumeAnalogMuteButton.BackColor = Control.DefaultBackColor;
+				m_AmpChangedInputMuteAnalog = false;
 			}
 		}
 		#endregion

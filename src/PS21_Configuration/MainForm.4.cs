@@ -54,6 +54,7 @@ namespace PS21_Configuration
 
             m_AmpChangedHighEQ = true;
             SetEQLevel(this.HighEQTrackBar, Level);
+            m_AmpChangedHighEQ = false;
         }
 
         private void Amp_HighEQQChanged(double Q)
@@ -68,6 +69,7 @@ namespace PS21_Configuration
 
             m_AmpChangedHighEQQ = true;
             this.HighEQQNumericUpDown.Value = (decimal)Q;
+            m_AmpChangedHighEQQ = false;
         }
 
         private void Amp_HighEQFrequencyChanged(ushort Freq)
@@ -82,6 +84,7 @@ namespace PS21_Configuration
 
             m_AmpChangedHighEQFreq = true;
             SetEQFrequency(Freq, this.HighEQComboBox);
+            m_AmpChangedHighEQFreq = false;
         }
 
         private void HighEQQNumericUpDown_ValueChanged(object sender, EventArgs e)
@@ -470,6 +473,8 @@ namespace PS21_Configuration
             {
                 this.Crossover40HzHighPassOffRadioButton.Checked = true;
             }
+
+            m_AmpChanged40HzHighPassFilter = false;
         }
 
         private void Crossover40HzHighPassOnRadioButton_CheckedChanged(object sender, EventArgs e)
@@ -543,6 +548,7 @@ namespace PS21_Configuration
 
             m_AmpChangedCompressorThreshold = true;
             this.CompressorThresholdNumericUpDown.Value = (decimal)Threshold;
+            m_AmpChangedCompressorThreshold = false;
         }
 
         private void Amp_CompressorRatioChanged(double Ratio)
@@ -557,6 +563,7 @@ namespace PS21_Configuration
 
             m_AmpChangedCompressorRatio = true;
             this.CompressorRatioNumericUpDown.Value = (decimal)Ratio;
+            m_AmpChangedCompressorRatio = false;
         }
 
         private void Amp_CompressorAttackRateChanged(ushort AttackRate)
@@ -571,6 +578,7 @@ namespace PS21_Configuration
 
             m_AmpChangedCompressorAttack = true;
             this.CompressorAttackNumericUpDown.Value = (decimal)AttackRate;
+            m_AmpChangedCompressorAttack = false;
         }
 
         private void Amp_CompressorReleaseRateChanged(ushort ReleaseRate)
@@ -585,6 +593,7 @@ namespace PS21_Configuration
 
             m_AmpChangedCompressorRelease = true;
             this.CompressorReleaseNumericUpDown.Value = (decimal)ReleaseRate;
+            m_AmpChangedCompressorRelease = false;
         }
 
         private void Amp_CompressorMakeUpVolumeChanged(double MakeUpVolume)
@@ -599,6 +608,7 @@ namespace PS21_Configuration
 
             m_AmpChangedCompressorGain = true;
             SetCompressorMakeupGainLevel(MakeUpVolume);
+            m_AmpChangedCompressorGain = false;
         }
 
         private void CompressorThresholdNumericUpDown_ValueChanged(object sender, EventArgs e)

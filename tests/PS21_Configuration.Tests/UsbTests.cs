@@ -91,6 +91,30 @@ namespace PS21_Configuration.Tests
         }
 
         [Fact]
+        public void AnEditAfterAReportThatLeftItsControlUnchangedIsSent()
+        {
+            Usb.Begin("amp");
+            MainForm Form = null;
+            try
+            {
+                Form = Ui.StartMainForm();
+                PS21 Link = Ui.Get<PS21>(Form, "m_AmpPS21");
+                double Digital = 0, Analog = 0;
+                Link.GetInputVolumes(ref Digital, ref Analog);
+                // the input report of a preset that changed the digital volume only
+                Ui.Call(Form, "Amp_InputVolumeChanged", (Digital > -60) ? Digital - 1 : Digital + 1, Analog);
+                double Edited = (Analog > -60) ? Analog - 2 : Analog + 2;
+                Ui.Run(() => Ui.Get<NumericUpDown>(Form, "InputVolumeOffsetAnalogNumericUpDown").Value = (decimal)Edited);
+                Link.GetInputVolumes(ref Digital, ref Analog);
+                Assert.Equal(Edited, Analog);
+            }
+            finally
+            {
+                Usb.Stop(Form);
+            }
+        }
+
+        [Fact]
         public void SettingsReachTheAmplifierInItsEncodingAndComeBackFromIt()
         {
             Usb.Begin("amp");

@@ -100,6 +100,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedSpeakerOffsetsLeftRight = true;
                 SpeakerOffsetsLeftRightNumericUpDown.Value = (decimal)(double)Offset;
+                m_AmpChangedSpeakerOffsetsLeftRight = false;
             }
         }
 
@@ -113,6 +114,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedSpeakerOffsetsSub = true;
                 SpeakerOffsetsSubNumericUpDown.Value = (decimal)(double)Offset;
+                m_AmpChangedSpeakerOffsetsSub = false;
             }            
         }
 
@@ -193,6 +195,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedLowEQ = true;
                 SetEQLevel(LowEQTrackBar, Level);
+                m_AmpChangedLowEQ = false;
             }
         }
 
@@ -206,6 +209,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedLowEQQ = true;
                 LowEQQNumericUpDown.Value = (decimal)(double)Q;
+                m_AmpChangedLowEQQ = false;
             }            
         }
 
@@ -219,6 +223,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedLowEQFreq = true;
                 SetEQFrequency(Freq, LowEQComboBox);
+                m_AmpChangedLowEQFreq = false;
             }            
         }
 
@@ -338,6 +343,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid1EQ = true;
                 SetEQLevel(Mid1EQTrackBar, Level);
+                m_AmpChangedMid1EQ = false;
             }
         }
 
@@ -351,6 +357,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid1EQQ = true;
                 Mid1EQQNumericUpDown.Value = (decimal)(double)Q;
+                m_AmpChangedMid1EQQ = false;
             }
         }
 
@@ -364,6 +371,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid1EQFreq = true;
                 SetEQFrequency(Freq, Mid1EQComboBox);
+                m_AmpChangedMid1EQFreq = false;
             }
         }
 
@@ -483,6 +491,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid2EQ = true;
                 SetEQLevel(Mid2EQTrackBar, Level);
+                m_AmpChangedMid2EQ = false;
             }
         }
 
@@ -496,6 +505,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid2EQQ = true;
                 Mid2EQQNumericUpDown.Value = (decimal)(double)Q;
+                m_AmpChangedMid2EQQ = false;
             }
         }
 
@@ -509,6 +519,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid2EQFreq = true;
                 SetEQFrequency(Freq, Mid2EQComboBox);
+                m_AmpChangedMid2EQFreq = false;
             }
         }
 
@@ -628,6 +639,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid3EQ = true;
                 SetEQLevel(Mid3EQTrackBar, Level);
+                m_AmpChangedMid3EQ = false;
             }
         }
 
@@ -641,6 +653,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid3EQQ = true;
                 Mid3EQQNumericUpDown.Value = (decimal)(double)Q;
+                m_AmpChangedMid3EQQ = false;
             }
         }
 
@@ -654,6 +667,7 @@ namespace PS21_Configuration
             {
                 m_AmpChangedMid3EQFreq = true;
                 SetEQFrequency(Freq, Mid3EQComboBox);
+                m_AmpChangedMid3EQFreq = false;
             }
         }
 
