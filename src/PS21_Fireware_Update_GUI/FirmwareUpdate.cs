@@ -84,6 +84,9 @@ namespace PS21_Configuration
                 // Did a string update and not just reset?
                 if (UpdateFileTextBox.Text != string.Empty)
                 {
+                    // a new file is checked from scratch: no update until it passes
+                    UpdateButton.Enabled = false;
+
                     // Read the selected update file into memory
                     byte[] ByteArray = File.ReadAllBytes(UpdateFileTextBox.Text);
 

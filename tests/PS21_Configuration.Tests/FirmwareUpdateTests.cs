@@ -57,6 +57,7 @@ namespace PS21_Configuration.Tests
                 ("Data CRC error", Fwu.Damage(Good, 32 + 500)),
             };
             FirmwareUpdate Dialog = Ui.Run(() => new FirmwareUpdate(null));
+            string GoodName = Fwu.Write(Good);
             try
             {
                 foreach (var (Message, Image) in Cases)
@@ -64,6 +65,9 @@ namespace PS21_Configuration.Tests
                     string Name = Fwu.Write(Image);
                     try
                     {
+                        // after a good file, so that Update was enabled
+                        Ui.Run(() => Ui.Get<TextBox>(Dialog, "UpdateFileTextBox").Text = GoodName);
+                        Assert.True(Ui.Run(() => Ui.Get<Button>(Dialog, "UpdateButton").Enabled));
                         Task<string> Box = Ui.AnswerMessageBox(DialogResult.OK);
                         Ui.Run(() => Ui.Get<TextBox>(Dialog, "UpdateFileTextBox").Text = Name);
                         Assert.Contains(Message, Box.Result ?? "(no message)");
@@ -78,6 +82,7 @@ namespace PS21_Configuration.Tests
             }
             finally
             {
+                File.Delete(GoodName);
                 Ui.Run(Dialog.Dispose);
             }
         }
