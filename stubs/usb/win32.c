@@ -27,10 +27,6 @@
 
 #include "device.h"
 
-/* the device models are linked in when their sources exist (see Makefile) */
-#pragma weak amp_device
-#pragma weak bootloader_device
-
 typedef int BOOL;
 typedef unsigned int DWORD;
 typedef void *HANDLE;
@@ -300,11 +296,11 @@ static int DeviceAlive(const object *Device)
 
 static device_model *FindModel(const char *Name)
 {
-    if (&amp_device != NULL && strcmp(Name, amp_device.name) == 0)
+    if (strcmp(Name, amp_device.name) == 0)
     {
         return &amp_device;
     }
-    if (&bootloader_device != NULL && strcmp(Name, bootloader_device.name) == 0)
+    if (strcmp(Name, bootloader_device.name) == 0)
     {
         return &bootloader_device;
     }
@@ -573,16 +569,10 @@ __attribute__((constructor)) static void Load(void)
         sXml[nSize] = '\0';
         fclose(File);
     }
-    if (&amp_device != NULL)
-    {
-        amp_device.vendor_id = XmlNumber(sXml, "PowerShape21UsbParams", "VendorId", 3240);
-        amp_device.product_id = XmlNumber(sXml, "PowerShape21UsbParams", "ProductId", 4224);
-    }
-    if (&bootloader_device != NULL)
-    {
-        bootloader_device.vendor_id = XmlNumber(sXml, "DeviceBootloaderUsbParams", "VendorId", 3240);
-        bootloader_device.product_id = XmlNumber(sXml, "DeviceBootloaderUsbParams", "ProductId", 4225);
-    }
+    amp_device.vendor_id = XmlNumber(sXml, "PowerShape21UsbParams", "VendorId", 3240);
+    amp_device.product_id = XmlNumber(sXml, "PowerShape21UsbParams", "ProductId", 4224);
+    bootloader_device.vendor_id = XmlNumber(sXml, "DeviceBootloaderUsbParams", "VendorId", 3240);
+    bootloader_device.product_id = XmlNumber(sXml, "DeviceBootloaderUsbParams", "ProductId", 4225);
     free(sXml);
 
     ReadPlugFile(g_sPlugWord, sizeof g_sPlugWord, g_sOptions, sizeof g_sOptions);
