@@ -582,6 +582,7 @@ namespace PS21_Configuration
 			{
 				m_AmpChangedPowerSaveThreshold = true;
 				PowerSaveThresholdNumericUpDown.Value = (decimal)Threshold;
+				m_AmpChangedPowerSaveThreshold = false;
 			}
 		}
 

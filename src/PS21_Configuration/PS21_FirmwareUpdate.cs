@@ -82,6 +82,8 @@ namespace PS21_Configuration
                     m_FirmwareUpdateThread.WorkerReportsProgress = true;
                     m_FirmwareUpdateThread.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(ProgressChanged);
                 }
+                // Clear the thread for next time, after an error too
+                m_FirmwareUpdateThread.RunWorkerCompleted += delegate { m_FirmwareUpdateThread = null; };
                 m_FirmwareUpdateThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
                 m_FirmwareUpdateThread.DoWork += new System.ComponentModel.DoWorkEventHandler(FirmwareUpdate);
                 m_FirmwareUpdateThread.RunWorkerAsync(nCode);

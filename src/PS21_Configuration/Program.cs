@@ -16,6 +16,8 @@ namespace PS21_Configuration
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // an error that a handler lets through is shown and the program goes on, as Windows Forms does on Windows
+            Application.ThreadException += (Sender, Args) => MessageBox.Show(Args.Exception.Message);
             Application.Run(new MainForm());
         }
     }

@@ -18,13 +18,6 @@ namespace AmpSimulator
         /// <summary>How long the amp stays silent after a reboot, in milliseconds.</summary>
         public const int c_RebootSilenceMs = 1500;
 
-        /// <summary>The EQ frequencies the amp accepts (those of the window's EQ combo boxes).</summary>
-        public static readonly int[] c_EqualizerFrequencies =
-        {
-            20, 25, 32, 40, 50, 63, 80, 100, 125, 160, 200, 250, 315, 400, 500, 630, 800, 1000,
-            1250, 1600, 2000, 2500, 3150, 4000, 5000, 6300, 8000, 10000, 12500, 16000, 20000
-        };
-
         /// <summary>The serial baud rates the amp accepts.</summary>
         public static readonly int[] c_BaudRates = { 1200, 2400, 4800, 9600, 19200, 38400, 57600, 115200 };
 
@@ -162,8 +155,7 @@ namespace AmpSimulator
 
         /// <summary>
         /// Applies a set. Numbers may carry a fraction (rounded) and are clamped to the item's
-        /// range; EQ frequencies snap to the nearest accepted one. Serial settings take effect
-        /// on the link after the next reboot.
+        /// range. Serial settings take effect on the link after the next reboot.
         /// </summary>
         /// <param name="Item">the item name</param>
         /// <param name="Value">the value as sent</param>
@@ -179,10 +171,6 @@ namespace AmpSimulator
                     && !double.IsNaN(Number) && !double.IsInfinity(Number))
                 {
                     int Whole = (int)Math.Max(Range[0], Math.Min(Range[1], Math.Round(Number, MidpointRounding.AwayFromZero)));
-                    if (Item.StartsWith("eqf"))
-                    {
-                        Whole = NearestEqualizerFrequency(Whole);
-                    }
                     Held = Whole.ToString(CultureInfo.InvariantCulture);
                 }
             }
@@ -326,22 +314,6 @@ namespace AmpSimulator
                 Index++;
             }
             return c_VuChars[Index];
-        }
-
-        /// <summary>Snaps a frequency to the nearest accepted EQ frequency.</summary>
-        /// <param name="Frequency">the frequency in Hz</param>
-        /// <returns>the accepted frequency nearest to it</returns>
-        private static int NearestEqualizerFrequency(int Frequency)
-        {
-            int Best = c_EqualizerFrequencies[0];
-            foreach (int Candidate in c_EqualizerFrequencies)
-            {
-                if (Math.Abs(Candidate - Frequency) < Math.Abs(Best - Frequency))
-                {
-                    Best = Candidate;
-                }
-            }
-            return Best;
         }
 
         /// <summary>Reads an integer item.</summary>

@@ -67,6 +67,7 @@ namespace AmpSimulator
                     return 1;
                 }
                 Log(String.Format("tcp: listening on 127.0.0.1:{0}", Port));
+                m_Amp.Set("netport", Port.ToString());
                 StartThread(() => ServeTcp(Listener));
             }
             if (Device != null)
