@@ -10,7 +10,6 @@ namespace PS21_Configuration
         public AboutBox()
         {
             InitializeComponent();
-            SetVersion("N/A", "N/A", "N/A", "N/A");
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace PS21_Configuration
         /// <returns>true when the message is about that device</returns>
         public static bool DeviceNameMatch(Message m, string DevicePathName)
         {
-            if (m.LParam == IntPtr.Zero || string.IsNullOrEmpty(DevicePathName))
+            if (m.LParam == IntPtr.Zero)
             {
                 return false;
             }

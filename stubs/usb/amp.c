@@ -2,7 +2,7 @@
  * Stand-in for the PS21 ("PowerShape 2.1") amplifier on USB, which cannot be had here: the HID
  * device model that win32.c presents when the plug file says "amp". It holds the amp's settings,
  * answers the feature reports of src/C_/PS21_Configuration_vs2010/PS21.cs from them, takes the
- * report 15 commands (presets, default config, reboot, boot to the updater) and produces the
+ * report 15 commands (presets, boot to the updater) and produces the
  * input reports (a change made by the amp itself, and the VU meters every 100 ms).
  * Not part of the program.
  */
@@ -65,7 +65,7 @@ static const struct item { unsigned char id, size; size_t offset; unsigned char 
 #define EQ(dB, Q, Hz) { H(dB), (unsigned char)((Q) * 10 + 0.5), (Hz) >> 8, (Hz) & 0xFF }
 #define XO(Type, Hz) { 0, Type, (Hz) >> 8, (Hz) & 0xFF }
 
-/* the default configuration (ICNF) and the three factory presets (LFP1..3); every field of a
+/* the configuration at first start and the three factory presets (LFP1..3); every field of a
    multi-field report differs between any two of them */
 static const config defaults =
 {
@@ -146,9 +146,9 @@ static void start(void)
     started = 1;
 }
 
-/* take the settings of From (preset ones only, or all), and queue an input report for each
-   report whose value changed; called with the lock held */
-static void load(const config *From, int All)
+/* take the preset settings of From, and queue an input report for each report whose value
+   changed; called with the lock held */
+static void load(const config *From)
 {
     size_t i;
 
@@ -158,7 +158,7 @@ static void load(const config *From, int All)
         unsigned char *to = (unsigned char *)&state + it->offset;
         const unsigned char *from = (const unsigned char *)From + it->offset;
 
-        if ((!All && !it->preset) || memcmp(to, from, it->size) == 0)
+        if (!it->preset || memcmp(to, from, it->size) == 0)
             continue;
         memcpy(to, from, it->size);
         if (queue_count < QUEUE)
@@ -203,17 +203,10 @@ static int amp_get_feature(unsigned char *Buffer, size_t Length)
         size = 2;
         memcpy(data, versions[id - 1], 2);
     }
-    else if (id == 16)                          /* CPU status: firmware image present, no error */
-    {
-        size = 4;
-        data[3] = 0x10;
-    }
-    else if (id == 55)                          /* assigned address: the static one, or a lease */
+    else if (id == 55)                          /* assigned address: the configured one */
     {
         size = 12;
         memcpy(data, state.net, 12);
-        if (!memcmp(state.net, "\0\0\0\0", 4))
-            memcpy(data, "\xC0\xA8\x01\x32\xFF\xFF\xFF\x00\xC0\xA8\x01\x01", 12);
     }
     else
     {
@@ -253,18 +246,12 @@ static int amp_set_feature(const unsigned char *Buffer, size_t Length)
         cmd[4] = 0;
         n = cmd[3] - '1';
         usb_log("amp: command %s", cmd);
-        if (!strcmp(cmd, "ICNF"))
-            load(&defaults, 1);
-        else if (!strcmp(cmd, "SCNF"))
-            usb_log("amp: configuration saved");
-        else if (!strncmp(cmd, "LFP", 3) && n >= 0 && n < 3)
-            load(&factory[n], 0);
+        if (!strncmp(cmd, "LFP", 3) && n >= 0 && n < 3)
+            load(&factory[n]);
         else if (!strncmp(cmd, "LUP", 3) && n >= 0 && n < 4)
-            load(&user[n], 0);
+            load(&user[n]);
         else if (!strncmp(cmd, "SUP", 3) && n >= 0 && n < 4)
             user[n] = state;
-        else if (!strcmp(cmd, "BOOT"))
-            switch_to = "amp";
         else if (!strcmp(cmd, "EFWU"))
             switch_to = "bootloader";
         else

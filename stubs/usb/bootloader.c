@@ -3,8 +3,9 @@
  * had here: the HID device model that win32.c presents when the plug file says "bootloader"
  * (or after EFWU on the amp). It keeps a simulated application flash and runs the command /
  * status protocol of src/PS21_Configuration/PS21_FirmwareUpdate.cs: feature report 0xF0 takes
- * a 4-letter command and answers a big-endian status word (or the data VERS / STAT return),
- * 0xF1 takes 60-byte blocks to write or to verify. With the option "corrupt" in the plug file
+ * a 4-letter command and answers a big-endian status word (or the version VERS returns),
+ * 0xF1 takes 60-byte blocks to write or to verify. Like a flash it stays busy a while after an
+ * erase and after each block. With the option "corrupt" in the plug file
  * one byte goes wrong in flash at the end of the write pass, so that the verify fails.
  * Not part of the program.
  */
@@ -28,7 +29,10 @@
 #define VERIFY_ERROR 259
 
 static const unsigned char boot_version[2] = { 1, 12 };   /* as report 4 of amp.c */
-static const unsigned char app_version[2] = { 2, 3 };     /* as report 1 of amp.c */
+
+/* how long the flash is busy, in microseconds */
+#define ERASE_US 300000
+#define BLOCK_US 300
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static unsigned char flash[FLASH_SIZE];
@@ -38,8 +42,9 @@ static enum { IDLE, WRITING, VERIFYING } mode;
 static size_t address;          /* next block of the write or verify pass */
 static size_t written;          /* bytes the last write pass wrote */
 static int mismatch;            /* the verify pass found a difference */
-static int status, busy, answer_data;
-static unsigned char answer[4]; /* what VERS / STAT return */
+static int status, answer_data;
+static struct timespec busy_until;
+static unsigned char answer[4]; /* what VERS returns */
 
 static void start(void)
 {
@@ -54,12 +59,23 @@ static void start(void)
     started = 1;
 }
 
-/* the next status gets answer Busy Times, then Final */
-static void finish(int Times, int Final)
+/* status gets answer Busy for Microseconds, then Final */
+static void finish(long Microseconds, int Final)
 {
-    busy = Times;
+    clock_gettime(CLOCK_MONOTONIC, &busy_until);
+    busy_until.tv_nsec += Microseconds * 1000;
+    busy_until.tv_sec += busy_until.tv_nsec / 1000000000L;
+    busy_until.tv_nsec %= 1000000000L;
     status = Final;
     answer_data = 0;
+}
+
+static int busy(void)
+{
+    struct timespec now;
+
+    clock_gettime(CLOCK_MONOTONIC, &now);
+    return now.tv_sec < busy_until.tv_sec || (now.tv_sec == busy_until.tv_sec && now.tv_nsec < busy_until.tv_nsec);
 }
 
 static void boot_arrive(void)
@@ -88,9 +104,7 @@ static int boot_get_feature(unsigned char *Buffer, size_t Length)
         memcpy(data, answer, 4);
     else
     {
-        value = busy > 0 ? BUSY : status;
-        if (busy > 0)
-            busy--;
+        value = busy() ? BUSY : status;
         data[0] = (unsigned char)(value >> 24);
         data[1] = (unsigned char)(value >> 16);
         data[2] = (unsigned char)(value >> 8);
@@ -112,25 +126,18 @@ static void command(const char *Cmd, const char **SwitchTo)
         memset(flash, 0xFF, sizeof flash);
         app_ok = 0;
         mode = IDLE;
-        finish(3, COMPLETE);
+        finish(ERASE_US, COMPLETE);
     }
     else if (!strcmp(Cmd, "BLFW"))
     {
         for (i = 0; i < FLASH_SIZE && flash[i] == 0xFF; i++)
             ;
-        finish(2, i == FLASH_SIZE ? COMPLETE : NOT_ERASED_ERROR);
+        finish(0, i == FLASH_SIZE ? COMPLETE : NOT_ERASED_ERROR);
     }
-    else if (!strcmp(Cmd, "VERS") || !strcmp(Cmd, "STAT"))
+    else if (!strcmp(Cmd, "VERS"))
     {
         memset(answer, 0, 4);
-        if (Cmd[0] == 'V')
-        {
-            memcpy(answer, boot_version, 2);
-            if (app_ok)
-                memcpy(answer + 2, app_version, 2);
-        }
-        else if (app_ok)
-            answer[3] = 0x10;
+        memcpy(answer, boot_version, 2);
         answer_data = 1;
     }
     else if (!strcmp(Cmd, "WRFW"))
@@ -148,7 +155,7 @@ static void command(const char *Cmd, const char **SwitchTo)
             usb_log("bootloader: corrupting flash byte 0x%05zx", written / 2);
         }
         mode = IDLE;
-        finish(2, COMPLETE);
+        finish(0, COMPLETE);
     }
     else if (!strcmp(Cmd, "VFFW"))
     {
@@ -161,7 +168,7 @@ static void command(const char *Cmd, const char **SwitchTo)
     {
         app_ok = !mismatch && address == written && written > 0;
         mode = IDLE;
-        finish(2, app_ok ? COMPLETE : VERIFY_ERROR);
+        finish(0, app_ok ? COMPLETE : VERIFY_ERROR);
         usb_log("bootloader: verify %s", app_ok ? "passed" : "FAILED");
     }
     else if (!strcmp(Cmd, "BOOT"))
@@ -193,7 +200,7 @@ static void block(const unsigned char *Data)
         usb_log("bootloader: verify mismatch in block at 0x%05zx", address);
     }
     address += BLOCK;
-    finish(2, same ? COMPLETE : VERIFY_ERROR);
+    finish(BLOCK_US, same ? COMPLETE : VERIFY_ERROR);
 }
 
 static int boot_set_feature(const unsigned char *Buffer, size_t Length)

@@ -43,7 +43,6 @@ typedef void *HANDLE;
 #define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_NO_MORE_ITEMS 259
 #define ERROR_OPERATION_ABORTED 995
-#define ERROR_IO_INCOMPLETE 996
 #define ERROR_IO_PENDING 997
 #define ERROR_DEVICE_NOT_CONNECTED 1167
 #define ERROR_INVALID_USER_BUFFER 1784
@@ -985,11 +984,7 @@ BOOL ReadFile(HANDLE File, void *Buffer, DWORD NumberOfBytesToRead, DWORD *Numbe
 
     pthread_mutex_lock(&g_Lock);
     Device = LiveDevice(File);
-    if (Device != NULL && Overlapped == NULL)
-    {
-        SetLastError(ERROR_INVALID_PARAMETER);
-    }
-    else if (Device != NULL)
+    if (Device != NULL)
     {
         if (Device->reading)
         {
@@ -1077,17 +1072,10 @@ DWORD WaitForSingleObject(HANDLE Handle, DWORD Milliseconds)
 BOOL GetOverlappedResult(HANDLE File, OVERLAPPED *Overlapped, DWORD *NumberOfBytesTransferred, BOOL Wait)
 {
     (void)File;
-    if (Overlapped->Internal == STATUS_PENDING)
+    (void)Wait;
+    if (Overlapped->Internal == STATUS_PENDING && WaitForSingleObject(Overlapped->hEvent, INFINITE) != WAIT_OBJECT_0)
     {
-        if (!Wait)
-        {
-            SetLastError(ERROR_IO_INCOMPLETE);
-            return FALSE;
-        }
-        if (WaitForSingleObject(Overlapped->hEvent, INFINITE) != WAIT_OBJECT_0)
-        {
-            return FALSE;
-        }
+        return FALSE;
     }
     *NumberOfBytesTransferred = (DWORD)Overlapped->InternalHigh;
     switch (Overlapped->Internal)
