@@ -18,13 +18,6 @@ namespace AmpSimulator
         /// <summary>Unsolicited frames are held this long after the client's last get (ms).</summary>
         private const int c_HoldMs = 1500;
 
-        /// <summary>A frame longer than this is dropped.</summary>
-        private const int c_MaxFrameLength = 64;
-
-        /// <summary>Shortest and longest VU report period (ms).</summary>
-        private const int c_MinVuPeriodMs = 100;
-        private const int c_MaxVuPeriodMs = 1000;
-
         private readonly Amplifier m_Amp;
         private readonly string m_Name;
         private readonly Action<string> m_Send;
@@ -67,10 +60,6 @@ namespace AmpSimulator
                 char Char = (char)Data[Index];
                 if (Char == '=')
                 {
-                    if (m_InFrame)
-                    {
-                        Program.Log(String.Format("{0} <- {1} (ignored: incomplete)", m_Name, m_Frame));
-                    }
                     m_Frame.Length = 0;
                     m_InFrame = true;
                 }
@@ -86,23 +75,10 @@ namespace AmpSimulator
                     string Reply;
                     bool Handled = Handle(Frame.Substring(1, Frame.Length - 2), Now, out Reply);
                     Program.Log(String.Format("{0} <- {1}{2}", m_Name, Frame, Handled ? "" : " (ignored)"));
-                    if (Handled && m_Amp.IsSilent(Now))
-                    {
-                        int BaudRate;
-                        string Format;
-                        m_Amp.GetSerialSettings(out BaudRate, out Format);
-                        Program.Log(String.Format("{0}: reboot, silent for {1} ms; serial settings after it: {2} {3}",
-                            m_Name, Amplifier.c_RebootSilenceMs, BaudRate, Format));
-                    }
                     if (Reply != null)
                     {
                         Send(Reply);
                     }
-                }
-                else if (m_Frame.Length > c_MaxFrameLength)
-                {
-                    m_InFrame = false;
-                    Program.Log(String.Format("{0} <- {1}... (ignored: too long)", m_Name, m_Frame));
                 }
             }
         }
@@ -190,11 +166,11 @@ namespace AmpSimulator
                 case "sprs":
                     return IsNumber && m_Amp.SavePreset(Number);
                 case "vurat":
-                    if (!IsNumber || Number > 255)
+                    if (!IsNumber || Number == 0)
                     {
                         return false;
                     }
-                    m_VuPeriodMs = (Number == 0) ? 0 : Math.Max(c_MinVuPeriodMs, Math.Min(c_MaxVuPeriodMs, 1000 / Number));
+                    m_VuPeriodMs = 1000 / Number;
                     m_NextVu = Now;
                     return true;
                 default:

@@ -24,10 +24,7 @@ namespace AmpSimulator
         /// <summary>The serial formats the amp accepts.</summary>
         public static readonly string[] c_SerialFormats = { "8N1", "8N2", "7E1", "7E2", "7O1", "7O2" };
 
-        /// <summary>
-        /// The items the amp holds, in the order the program asks for them (the assigned
-        /// addresses netasgip, netasgsubm, netasggw can be got too: they mirror the configured ones).
-        /// </summary>
+        /// <summary>The items the amp holds, in the order the program asks for them.</summary>
         public static readonly string[] c_Items =
         {
             "iv0", "iv1", "imute0", "imute1", "ov", "omute", "cpthr", "cprat", "cpatt", "cprel",
@@ -140,15 +137,6 @@ namespace AmpSimulator
         /// <returns>the value, or null for an unknown item</returns>
         public string Get(string Item)
         {
-            switch (Item)
-            {
-                case "netasgip":
-                    return m_Values["netip"];
-                case "netasgsubm":
-                    return m_Values["netsubm"];
-                case "netasggw":
-                    return m_Values["netgw"];
-            }
             string Value;
             return m_Values.TryGetValue(Item, out Value) ? Value : null;
         }

@@ -45,7 +45,6 @@ typedef void *HANDLE;
 #define ERROR_OPERATION_ABORTED 995
 #define ERROR_IO_PENDING 997
 #define ERROR_DEVICE_NOT_CONNECTED 1167
-#define ERROR_INVALID_USER_BUFFER 1784
 
 #define STATUS_SUCCESS 0x00000000u
 #define STATUS_PENDING 0x00000103u
@@ -619,10 +618,6 @@ BOOL SetupDiEnumDeviceInterfaces(HANDLE DeviceInfoSet, void *DeviceInfoData, con
     {
         SetLastError(ERROR_INVALID_HANDLE);
     }
-    else if (DeviceInterfaceData == NULL || DeviceInterfaceData->cbSize != sizeof *DeviceInterfaceData)
-    {
-        SetLastError(ERROR_INVALID_USER_BUFFER);
-    }
     else if (MemberIndex >= (DWORD)Set->count || memcmp(InterfaceClassGuid, &c_HidGuid, sizeof c_HidGuid) != 0)
     {
         SetLastError(ERROR_NO_MORE_ITEMS);
@@ -631,7 +626,6 @@ BOOL SetupDiEnumDeviceInterfaces(HANDLE DeviceInfoSet, void *DeviceInfoData, con
     {
         DeviceInterfaceData->InterfaceClassGuid = c_HidGuid;
         DeviceInterfaceData->Flags = SPINT_ACTIVE;
-        DeviceInterfaceData->Reserved = MemberIndex + 1;
         bResult = TRUE;
     }
     pthread_mutex_unlock(&g_Lock);
@@ -643,9 +637,10 @@ BOOL SetupDiGetDeviceInterfaceDetail(HANDLE DeviceInfoSet, SP_DEVICE_INTERFACE_D
                                      DWORD DeviceInterfaceDetailDataSize, DWORD *RequiredSize, void *DeviceInfoData)
 {
     BOOL bResult = FALSE;
-    DWORD nNeeded;
     object *Set;
 
+    (void)DeviceInterfaceData;
+    (void)DeviceInterfaceDetailDataSize;
     (void)DeviceInfoData;
     pthread_mutex_lock(&g_Lock);
     Set = FromHandle(DeviceInfoSet, OBJ_INFOSET);
@@ -653,27 +648,10 @@ BOOL SetupDiGetDeviceInterfaceDetail(HANDLE DeviceInfoSet, SP_DEVICE_INTERFACE_D
     {
         SetLastError(ERROR_INVALID_HANDLE);
     }
-    else if (DeviceInterfaceData == NULL || DeviceInterfaceData->Reserved < 1
-             || DeviceInterfaceData->Reserved > (uintptr_t)Set->count)
-    {
-        SetLastError(ERROR_INVALID_PARAMETER);
-    }
     else
     {
-        nNeeded = (DWORD)(offsetof(SP_DEVICE_INTERFACE_DETAIL_DATA_A, DevicePath) + strlen(Set->path) + 1);
-        if (RequiredSize != NULL)
-        {
-            *RequiredSize = nNeeded;
-        }
+        *RequiredSize = (DWORD)(offsetof(SP_DEVICE_INTERFACE_DETAIL_DATA_A, DevicePath) + strlen(Set->path) + 1);
         if (DeviceInterfaceDetailData == NULL)
-        {
-            SetLastError(DeviceInterfaceDetailDataSize == 0 ? ERROR_INSUFFICIENT_BUFFER : ERROR_INVALID_USER_BUFFER);
-        }
-        else if (DeviceInterfaceDetailData->cbSize != sizeof(SP_DEVICE_INTERFACE_DETAIL_DATA_A))
-        {
-            SetLastError(ERROR_INVALID_USER_BUFFER);
-        }
-        else if (DeviceInterfaceDetailDataSize < nNeeded)
         {
             SetLastError(ERROR_INSUFFICIENT_BUFFER);
         }

@@ -9,8 +9,8 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// Firmware update (issue 6): from the menu through the bootloader of the USB stand-in and
-    /// back, the checks of the update file, and a verify that fails.
+    /// Firmware update (job 10): from the menu through the bootloader of the USB stand-in and
+    /// back, the checks of the update file, and a verify that fails, then passes on a second Update.
     /// </summary>
     public class FirmwareUpdateTests
     {
@@ -88,7 +88,7 @@ namespace PS21_Configuration.Tests
         }
 
         [Fact]
-        public void AVerifyThatFailsIsReportedAsTheError()
+        public void AVerifyThatFailsIsReportedAsTheErrorAndASecondUpdateRuns()
         {
             string Image = Fwu.Write(Fwu.Image());
             Usb.Begin("bootloader corrupt");     // the bootloader spoils a byte it writes
@@ -105,7 +105,13 @@ namespace PS21_Configuration.Tests
                 Fwu.Update(Dialog, Image);
                 Assert.Contains("verify", Error.Result ?? "(no message)");
                 Assert.False(Ui.Run(() => Ui.Get<Button>(Dialog, "UpdateOkButton").Enabled));
-                Ui.Run(() => Ui.Get<Button>(Dialog, "UpdateCancelButton").PerformClick());
+
+                // the bootloader writes faithfully again (it reads its plug file every 200 ms): Update again
+                Usb.Plug("bootloader");
+                System.Threading.Thread.Sleep(1000);
+                Fwu.Update(Dialog, Image);
+                Assert.True(Ui.WaitFor(() => Ui.Get<Label>(Dialog, "UpdateProgressLabel").Text == "Firmware Update Passed", 20000));
+                Ui.Run(() => Ui.Get<Button>(Dialog, "UpdateOkButton").PerformClick());
                 Assert.True(Menu.Wait(5000));   // the dialog closed and the bootloader took BOOT
             }
             finally

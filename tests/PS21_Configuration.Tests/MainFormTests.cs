@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// Start and preset files: the main window with no amplifier attached.
+    /// Start (job 1) and preset files (job 2): the main window with no amplifier attached.
     /// </summary>
     public class MainFormTests
     {
@@ -52,7 +53,7 @@ namespace PS21_Configuration.Tests
         public void PresetFileSavedFromTheControlsRestoresThem()
         {
             MainForm Form = Ui.StartMainForm();
-            string FileName = Path.GetTempFileName();
+            string FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
             try
             {
                 Ui.Run(() =>
@@ -65,13 +66,13 @@ namespace PS21_Configuration.Tests
                     Ui.Get<RadioButton>(Form, "PowerSaveOnRadioButton").Checked = true;
                     Ui.Get<NumericUpDown>(Form, "PowerSaveDelayNumericUpDown").Value = 45;
                 });
-                ((AmpParameters)Ui.Call(Form, "GetGUISettings")).Serialize(FileName);
+                Ui.Menu(Form, "SaveAsPresetsMenuItem_Click", "DialogForm", TypeFileName(FileName));
 
-                Ui.Call(Form, "InitGUI", new AmpParameters());
+                Ui.Call(Form, "NewPresetsMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal(116, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
                 Assert.True(Ui.Get<RadioButton>(Form, "PowerSaveOffRadioButton").Checked);
 
-                Ui.Call(Form, "InitGUI", new AmpParameters().Deserialize(FileName));
+                Ui.Menu(Form, "OpenPresetsMenuItem_Click", "DialogForm", TypeFileName(FileName));
                 Assert.Equal(96, Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value);
                 Assert.Equal(-12.5m, Ui.Get<NumericUpDown>(Form, "CompressorThresholdNumericUpDown").Value);
                 Assert.Equal(27, Ui.Run(() => Ui.Get<ComboBox>(Form, "HighEQComboBox").SelectedIndex));
@@ -90,16 +91,36 @@ namespace PS21_Configuration.Tests
         [Fact]
         public void DamagedPresetFileIsRefused()
         {
-            string FileName = Path.GetTempFileName();
+            MainForm Form = Ui.StartMainForm();
+            string FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
             try
             {
                 File.WriteAllText(FileName, "<AmpParameters><OutputVolume>loud</OutputVolume>");
-                Assert.Throws<InvalidOperationException>(() => new AmpParameters().Deserialize(FileName));
+                Ui.Run(() => Ui.Get<TrackBar>(Form, "OutputVolumeTrackBar").Value = 96);
+                string Before = Usb.Settings(Form, "GetGUISettings");
+                Task<string> Message = Ui.AnswerMessageBox(DialogResult.OK);
+                Ui.Menu(Form, "OpenPresetsMenuItem_Click", "DialogForm", TypeFileName(FileName));
+                Assert.Contains("Error reading presets file", Message.Result);
+                Assert.Equal(Before, Usb.Settings(Form, "GetGUISettings"));
             }
             finally
             {
                 File.Delete(FileName);
+                Ui.Run(Form.Close);
             }
+        }
+
+        /// <summary>
+        /// Answers a file dialog (Mono shows it as a form of type DialogForm) as a user does:
+        /// types Name into its file name box and presses Enter.
+        /// </summary>
+        private static Action<Form> TypeFileName(string Name)
+        {
+            return Dialog =>
+            {
+                Dialog.Controls.OfType<ComboBox>().Single(Box => Box.DropDownStyle == ComboBoxStyle.DropDown).Text = Name;
+                ((Button)Dialog.AcceptButton).PerformClick();
+            };
         }
     }
 }

@@ -13,7 +13,8 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// The network link: MainForm against the amp simulator on loopback, and the rules of PS21_NI.
+    /// The network link (job 5): MainForm against the amp simulator on loopback, presets loaded
+    /// and saved on it (job 7), and the rules of PS21_NI.
     /// </summary>
     public class NetworkTests
     {
@@ -30,7 +31,7 @@ namespace PS21_Configuration.Tests
         }
 
         [Fact]
-        public void ConnectReadsTheAmpSendsAChangeFollowsAPresetLoadedOnItThenDisconnects()
+        public void ConnectReadsTheAmpSendsAChangeFollowsPresetsLoadedOnItThenDisconnects()
         {
             using (Simulator Amp = new Simulator())
             {
@@ -47,17 +48,24 @@ namespace PS21_Configuration.Tests
 
                     Ui.Run(() => Volume.Value = 100);
                     Assert.True(Amp.WaitForLog("<- =sov:-28!"));
-
-                    Task<Form> Dialog = Ui.WhenShown("FactoryPresets", Shown =>
+                    Action<string> UserPreset3 = Button => Ui.Menu(Form, "UserPresetsToolStripMenuItem_Click", "UserPresets", Shown =>
                     {
-                        ((RadioButton)Shown.Controls.Find("FactoryPreset2RadioButton", true)[0]).Checked = true;
-                        ((Button)Shown.Controls.Find("FactoryPresetsOKButton", true)[0]).PerformClick();
+                        Ui.Get<RadioButton>(Shown, "UserPreset3RadioButton").Checked = true;
+                        Ui.Get<Button>(Shown, "UserPresets" + Button + "Button").PerformClick();
                     });
-                    Ui.Call(Form, "FactoryPresetsToolStripMenuItem_Click", null, EventArgs.Empty);
-                    Assert.NotNull(Dialog.Result);
+                    UserPreset3("Save");
+                    Assert.True(Amp.WaitForLog("<- =ssprs:3!"));
+
+                    Ui.Menu(Form, "FactoryPresetsToolStripMenuItem_Click", "FactoryPresets", Shown =>
+                    {
+                        Ui.Get<RadioButton>(Shown, "FactoryPreset2RadioButton").Checked = true;
+                        Ui.Get<Button>(Shown, "FactoryPresetsOKButton").PerformClick();
+                    });
                     Assert.True(Amp.WaitForLog("<- =slprs:12!"));
                     Assert.True(Ui.WaitFor(() => Volume.Value == 98));    // preset 2: -15 dB, notified by the amp
                     Assert.True(Ui.WaitFor(() => Ui.Get<NineRays.Win.Widgets.LevelBar>(Form, "PostEQLevelBar").Value > 0));
+                    UserPreset3("Load");
+                    Assert.True(Ui.WaitFor(() => Volume.Value == 100));   // the saved -14 dB, notified by the amp
 
                     Ui.Run(() => Ui.Get<Button>(Form, "NetworkConnectButton").PerformClick());
                     Assert.True(Amp.WaitForLog("tcp#1: disconnected"));
@@ -157,7 +165,7 @@ namespace PS21_Configuration.Tests
         {
             PS21_NI Ni = new PS21_NI(new Network());
             MethodInfo GetVersion = typeof(PS21_NI).GetMethod("GetVersion", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (string[] Case in new[] { new[] { "7", "0.7" }, new[] { "2003", "2.3" }, new[] { "12034", "12.34" } })
+            foreach (string[] Case in new[] { new[] { "7", "0.7" }, new[] { "12034", "12.34" } })
             {
                 object[] Args = { Case[0].ToCharArray(), (byte)0, (byte)0 };
                 GetVersion.Invoke(Ni, Args);

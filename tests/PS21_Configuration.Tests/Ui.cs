@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -127,6 +128,17 @@ namespace PS21_Configuration.Tests
                 }
                 return null;
             });
+        }
+
+        /// <summary>
+        /// Runs the MainForm menu handler named Handler and answers the modal dialog of type
+        /// Dialog that it opens with Act.
+        /// </summary>
+        public static void Menu(MainForm Form, string Handler, string Dialog, Action<Form> Act)
+        {
+            Task<Form> Shown = WhenShown(Dialog, Act);
+            Call(Form, Handler, null, EventArgs.Empty);
+            Assert.NotNull(Shown.Result);
         }
 
         /// <summary>

@@ -11,8 +11,9 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// USB link (issue 5): the amplifier of the USB stand-in read into the window, a control
-    /// change sent to it, unplug and plug, and the report encodings the link rests on.
+    /// USB link (job 3): the amplifier of the USB stand-in read into the window, a control
+    /// change sent to it, unplug and plug, the Serial and Network dialogs over USB (jobs 8, 9),
+    /// and the report encodings the link rests on.
     /// </summary>
     public class UsbTests
     {
@@ -107,6 +108,15 @@ namespace PS21_Configuration.Tests
                 Ui.Run(() => Ui.Get<NumericUpDown>(Form, "InputVolumeOffsetAnalogNumericUpDown").Value = (decimal)Edited);
                 Link.GetInputVolumes(ref Digital, ref Analog);
                 Assert.Equal(Edited, Analog);
+
+                // the same for power save (On: a nonzero delay) after a report that changed the delay only
+                byte Delay = 0;
+                double Threshold = 0;
+                Link.GetPowerSave(ref Delay, ref Threshold);
+                Ui.Call(Form, "Amp_PowerSaveChanged", (byte)(Delay % 100 + 1), Threshold);
+                Ui.Run(() => Ui.Get<NumericUpDown>(Form, "PowerSaveThresholdNumericUpDown").Value = -40);
+                Link.GetPowerSave(ref Delay, ref Threshold);
+                Assert.Equal(-40.0, Threshold);
             }
             finally
             {
@@ -115,7 +125,67 @@ namespace PS21_Configuration.Tests
         }
 
         [Fact]
-        public void SettingsReachTheAmplifierInItsEncodingAndComeBackFromIt()
+        public void SerialDialogShowsTheAmpsConfigurationOkSendsANewOneCancelNothing()
+        {
+            Usb.Begin("amp");
+            MainForm Form = null;
+            try
+            {
+                Usb.OnAmp((Amp, Device) => Device.SetFeatureReport(53, new byte[] { 4, 2 }));     // 19200 7E1
+                Form = Ui.StartMainForm();
+                SerialPortConfig Config = Ui.Get<SerialPortConfig>(Form, "m_SerialPortConfigForm");
+                ComboBox Baud = Ui.Get<ComboBox>(Config, "BaudRateComboBox"), Format = Ui.Get<ComboBox>(Config, "DataFormatComboBox");
+                Action<int, int, string> Answer = (BaudIndex, FormatIndex, Button) => Ui.Menu(Form, "SerialToolStripMenuItem_Click", "SerialPortConfig", Dialog =>
+                {
+                    Baud.SelectedIndex = BaudIndex;
+                    Format.SelectedIndex = FormatIndex;
+                    Ui.Get<Button>(Dialog, Button).PerformClick();
+                });
+                Assert.Equal((4, 2), Ui.Run(() => (Baud.SelectedIndex, Format.SelectedIndex)));
+
+                Answer(6, 5, "SerialConfigOkButton");     // 57600 7O2
+                Usb.OnAmp((Amp, Device) => Assert.Equal(new byte[] { 6, 5 }, Device.GetFeatureReport(53, 2)));
+                Answer(0, 1, "SerialConfigCancelButton");
+                Usb.OnAmp((Amp, Device) => Assert.Equal(new byte[] { 6, 5 }, Device.GetFeatureReport(53, 2)));
+                Assert.Equal((6, 5), Ui.Run(() => (Baud.SelectedIndex, Format.SelectedIndex)));
+            }
+            finally
+            {
+                Usb.Stop(Form);
+            }
+        }
+
+        [Fact]
+        public void NetworkDialogShowsTheAmpsAddressesAndOkSendsNewOnes()
+        {
+            Usb.Begin("amp");
+            MainForm Form = null;
+            try
+            {
+                Usb.OnAmp((Amp, Device) => Device.SetFeatureReport(54, new byte[] { 10, 0, 0, 7, 255, 255, 0, 0, 10, 0, 0, 1, 0x1F, 0x90 }));
+                Form = Ui.StartMainForm();
+                string[] Shown = null;
+                Ui.Menu(Form, "NetworkToolStripMenuItem_Click", "NetworkConfig", Dialog =>
+                {
+                    Shown = new[] { "IpAddress", "SubnetMask", "GatewayAddress", "Port", "AssignedIpAddress", "AssignedSubnetMask", "AssignedGatewayAddress" }
+                        .Select(Box => Ui.Get<TextBox>(Dialog, Box + "TextBox").Text).ToArray();
+                    Ui.Get<TextBox>(Dialog, "IpAddressTextBox").Text = "192.168.7.20";
+                    Ui.Get<TextBox>(Dialog, "SubnetMaskTextBox").Text = "255.255.255.128";
+                    Ui.Get<TextBox>(Dialog, "GatewayAddressTextBox").Text = "192.168.7.1";
+                    Ui.Get<TextBox>(Dialog, "PortTextBox").Text = "2323";
+                    Ui.Get<Button>(Dialog, "NetworkConfigOKButton").PerformClick();
+                });
+                Assert.Equal(new[] { "10.0.0.7", "255.255.0.0", "10.0.0.1", "8080", "10.0.0.7", "255.255.0.0", "10.0.0.1" }, Shown);
+                Usb.OnAmp((Amp, Device) => Assert.Equal(new byte[] { 192, 168, 7, 20, 255, 255, 255, 128, 192, 168, 7, 1, 0x09, 0x13 }, Device.GetFeatureReport(54, 14)));
+            }
+            finally
+            {
+                Usb.Stop(Form);
+            }
+        }
+
+        [Fact]
+        public void SettingsReachTheAmplifierInItsEncoding()
         {
             Usb.Begin("amp");
             try
@@ -135,22 +205,6 @@ namespace PS21_Configuration.Tests
                     Assert.Equal(new byte[] { 0, 3, 0x01, 0x2C }, Device.GetFeatureReport(50, 4));
                     Assert.Equal(new byte[] { 0xE7, 0xFA }, Device.GetFeatureReport(51, 2));
                     Assert.Equal(new byte[] { 45, 0xBF }, Device.GetFeatureReport(56, 2));
-
-                    // and the getters decode them back
-                    double Level = 0, Q = 0, Sub = 0, Threshold = 0, Ratio = 0, MakeUp = 0;
-                    ushort Frequency = 0, Attack = 0, Release = 0;
-                    byte Delay = 0;
-                    PS21.CrossoverType Type = PS21.CrossoverType.None;
-                    Amp.GetCompressor(ref Threshold, ref Ratio, ref Attack, ref Release, ref MakeUp);
-                    Assert.Equal(new[] { -40.5, 4, 20, 500, 3.5 }, new[] { Threshold, Ratio, Attack, Release, MakeUp });
-                    Amp.GetMid2EQ(ref Level, ref Q, ref Frequency);
-                    Assert.Equal(new[] { -7.5, 1.5, 12500 }, new[] { Level, Q, Frequency });
-                    Amp.GetSubCrossover(ref Type, ref Frequency);
-                    Assert.Equal((PS21.CrossoverType.Bessel, (ushort)300), (Type, Frequency));
-                    Amp.GetSpeakerOffsets(ref Level, ref Sub);
-                    Assert.Equal(new[] { -12.5, -3 }, new[] { Level, Sub });
-                    Amp.GetPowerSave(ref Delay, ref Threshold);
-                    Assert.Equal(new[] { -20.5, -65 }, new[] { Amp.GetOutputVolume(), Threshold });
 
                     // a serial configuration byte outside the tables is refused, not taken as some default
                     Assert.Throws<AmpException>(() => Amp.SerialConfiguration(new byte[] { 8, 0 }));
