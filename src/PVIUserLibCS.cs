@@ -674,7 +674,7 @@ namespace PS21_Configuration
                         Api.OPEN_EXISTING,
                         0x40000000, IntPtr.Zero);
 
-                    if (m_nDeviceHandle != IntPtr.Zero)
+                    if (m_nDeviceHandle.ToInt64() != Api.INVALID_HANDLE_VALUE)
                     {
                         Attributes.Size = Marshal.SizeOf(Attributes);
                         int nResult = Api.HidD_GetAttributes(m_nDeviceHandle, ref Attributes);
@@ -772,7 +772,7 @@ namespace PS21_Configuration
                     Console.WriteLine("\tNumber of Feature Value Caps: " + m_Capabilities.NumberFeatureValueCaps);
                     Console.WriteLine("\tNumber of Feature Data Indices: " + m_Capabilities.NumberFeatureDataIndices);
                     Console.WriteLine("");
-                    Api.HidD_FreePreparsedData(ref lpData);
+                    Api.HidD_FreePreparsedData(lpData);
                 }
             }
             catch (Exception exp)
@@ -807,7 +807,7 @@ namespace PS21_Configuration
             Buffer[0] = nReportID;
 
             uint i;
-            for (i = 0; i < c_nFeatureReportRetries; ++i)
+            for (i = 0; i < nRetries; ++i)
             {
                 bResult = Api.HidD_GetFeature(m_nDeviceHandle, ref Buffer[0], Buffer.Length);
                 if (bResult)
@@ -885,7 +885,7 @@ namespace PS21_Configuration
             uint i;
             for (i = 0; i < c_nFeatureReportRetries; ++i)
             {
-                bResult = Api.HidD_SetFeature(m_nDeviceHandle, ref buffer[0], nData.Length + 1);
+                bResult = Api.HidD_SetFeature(m_nDeviceHandle, ref buffer[0], buffer.Length);
                 nError = Api.GetLastError();
 
                 if (bResult)
@@ -1011,6 +1011,7 @@ namespace PS21_Configuration
             }
 
             pinnedPacket.Free();
+            Api.CloseHandle(nEvent);
             Console.WriteLine("Ending HID:InputReports monitoring");
         }
 

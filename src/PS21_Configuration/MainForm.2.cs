@@ -182,6 +182,11 @@ namespace PS21_Configuration
 				catch (Exception ex)
 				{
 					Cursor.Current = Cursors.Default;
+					// let go of the link and of what the attach had set up
+					if (m_AmpConnectedNetwork)
+					{
+						AmpRemoved_Network();
+					}
 					System.Windows.Forms.MessageBox.Show(String.Format("Error connecting to amp: {0}:{1}\n\n{2}: {3}",
 																		NetworkIpAddressInput.Value,
 																		m_NetworkConfigForm.Port,

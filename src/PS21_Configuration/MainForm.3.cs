@@ -82,7 +82,7 @@ namespace PS21_Configuration
 		
 			m_SerialPortConfigForm.Parameters = Params.SerialPortParams;
 			GetSerialPorts();
-			int index = SerialPortComboBox.FindString(Params.SerialPortParams.PortName);
+			int index = SerialPortComboBox.FindStringExact(Params.SerialPortParams.PortName);
 			if (index >= 0)
 				SerialPortComboBox.SelectedIndex = index;
 

@@ -109,7 +109,7 @@ namespace PS21_Configuration
                 }
                 catch (Exception e)
                 {
-                    record = new LogRecord(LogRecord.RecordType.Error, "E0004", "File Error", sMessageBox);
+                    record = new LogRecord(LogRecord.RecordType.Error, "E0004", "File Error", e.Message);
                     Log.Instance.Add(record);
 
                     MessageBox.Show(this, String.Format("Error saving parameter file: {0}\n{1}:{2}\n.",
@@ -559,6 +559,14 @@ namespace PS21_Configuration
                 catch (Exception ex)
                 {
                     Console.WriteLine(System.Reflection.MethodBase.GetCurrentMethod() + ": " + ex.ToString());
+
+                    // let go of the port and of what the attach had set up, and tell the user
+                    if (m_AmpConnectedSerial)
+                    {
+                        AmpRemoved_Serial();
+                    }
+                    MessageBox.Show(this, String.Format("Error connecting to amp: {0}\n\n{1}: {2}",
+                        SerialPortComboBox.SelectedItem, ex.GetType(), ex.Message));
                 }
             }
             else
@@ -584,7 +592,7 @@ namespace PS21_Configuration
                 SerialPortComboBox.Items.Add(sPortName);
             }
 
-            int iPort = SerialPortComboBox.FindString(sPort);
+            int iPort = SerialPortComboBox.FindStringExact(sPort);
             if (iPort >= 0)
             {
                 SerialPortComboBox.SelectedIndex = iPort;

@@ -123,7 +123,6 @@ namespace PS21_Configuration
                     {
                         m_TcpClient.GetStream().Close();
                     }
-                    m_TcpClient.Close();
                 }
                 catch (Exception Exception)
                 {
@@ -135,6 +134,8 @@ namespace PS21_Configuration
                 }
                 finally
                 {
+                    // close the socket even when it is no longer connected (GetStream throws then)
+                    m_TcpClient.Close();
                     m_TcpClient = null;
                 }
             }
@@ -168,6 +169,12 @@ namespace PS21_Configuration
         /// <param name="Result">status of async read command</param>
         private void ReadFromStream(IAsyncResult Result)
         {
+            // the link was closed while this read was pending
+            if (m_TcpClient == null)
+            {
+                return;
+            }
+
             try
             {
                 int BytesRead = m_TcpClient.GetStream().EndRead(Result);

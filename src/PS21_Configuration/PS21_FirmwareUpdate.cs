@@ -82,8 +82,14 @@ namespace PS21_Configuration
                     m_FirmwareUpdateThread.WorkerReportsProgress = true;
                     m_FirmwareUpdateThread.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(ProgressChanged);
                 }
-                // Clear the thread for next time, after an error too
-                m_FirmwareUpdateThread.RunWorkerCompleted += delegate { m_FirmwareUpdateThread = null; };
+                // Clear the thread for next time, after an error too, unless a new one has started meanwhile
+                m_FirmwareUpdateThread.RunWorkerCompleted += delegate(object Sender, RunWorkerCompletedEventArgs Args)
+                {
+                    if (m_FirmwareUpdateThread == Sender)
+                    {
+                        m_FirmwareUpdateThread = null;
+                    }
+                };
                 m_FirmwareUpdateThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
                 m_FirmwareUpdateThread.DoWork += new System.ComponentModel.DoWorkEventHandler(FirmwareUpdate);
                 m_FirmwareUpdateThread.RunWorkerAsync(nCode);

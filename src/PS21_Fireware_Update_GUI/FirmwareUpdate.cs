@@ -268,12 +268,13 @@ namespace PS21_Configuration
                 if (ItemId == FirmwareUpdate.HEADER_NUMBER)
                 {
                     uint HeaderSize = (uint)IPAddress.NetworkToHostOrder(BitConverter.ToInt32(Buffer, 4));
-                    byte[] HeaderPlusLength = new byte[HeaderSize - 4];
-
-                    Array.Copy(Buffer, HeaderPlusLength, HeaderSize - 4);
 
                     if ((HeaderSize % 4 == 0) && (HeaderSize >= 12) && (HeaderSize <= Buffer.Length))
                     {
+                        byte[] HeaderPlusLength = new byte[HeaderSize - 4];
+
+                        Array.Copy(Buffer, HeaderPlusLength, HeaderSize - 4);
+
                         uint ItemHeaderCRC32 = (uint)IPAddress.NetworkToHostOrder(BitConverter.ToInt32(Buffer, (int)(HeaderSize - 4)));
                         uint CalculatedCrc = this.CalculateCRC(HeaderPlusLength);
                         if (ItemHeaderCRC32 == CalculatedCrc)

@@ -840,7 +840,7 @@ BOOL HidD_SetFeature(HANDLE HidDeviceObject, const unsigned char *ReportBuffer, 
     Device = LiveDevice(HidDeviceObject);
     if (Device != NULL)
     {
-        if (ReportBufferLength < 1 || ReportBufferLength > Device->model->feature_report_length)
+        if (ReportBufferLength != Device->model->feature_report_length)     /* the whole report, as the HID class asks */
         {
             SetLastError(ERROR_INVALID_PARAMETER);
         }

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
@@ -10,7 +14,8 @@ namespace PS21_Configuration.Tests
 {
     /// <summary>
     /// Firmware update (job 10): from the menu through the bootloader of the USB stand-in and
-    /// back, the checks of the update file, and a verify that fails, then passes on a second Update.
+    /// back, the checks of the update file, a verify that fails, then passes on a second Update, and
+    /// an Update clicked while one runs.
     /// </summary>
     public class FirmwareUpdateTests
     {
@@ -119,6 +124,46 @@ namespace PS21_Configuration.Tests
                 Fwu.CloseDialogs();
                 Usb.Stop(Form);
                 File.Delete(Image);
+            }
+        }
+
+        [Fact]
+        public void UpdateClickedAgainWhileAnUpdateRunsStartsNoSecondOne()
+        {
+            Usb.Begin("bootloader");
+            UsbParameters Ids = new AppParameters().DeviceBootloaderUsbParams;
+            Hid Device = new Hid(Ids, null, null);
+            Assert.True(Device.OpenDevice(Ids.VendorId, Ids.ProductId));
+            try
+            {
+                PS21_FirmwareUpdate Updater = new PS21_FirmwareUpdate(Device);
+                FieldInfo Worker = typeof(PS21_FirmwareUpdate).GetField("m_FirmwareUpdateThread", BindingFlags.NonPublic | BindingFlags.Instance);
+                byte[] Code = new byte[1000];
+                List<RunWorkerCompletedEventArgs> Ended = new List<RunWorkerCompletedEventArgs>();
+                Action Update = () => Updater.FirmwareUpdateInit(Code, (Sender, Args) => { }, (Sender, Args) => Ended.Add(Args));
+
+                // a second update starts when the first has finished its work but not yet reported its end
+                Ui.Run(() =>
+                {
+                    Update();
+                    DateTime End = DateTime.Now.AddSeconds(20);
+                    while (Worker.GetValue(Updater) != null && DateTime.Now < End)
+                    {
+                        Thread.Sleep(10);
+                    }
+                    Update();
+                });
+                Assert.True(Ui.WaitFor(() => Ended.Count == 1));
+                Ui.Run(Update);     // while the second runs
+                Assert.True(Ui.WaitFor(() => Ended.Count == 2, 20000));
+                Thread.Sleep(1000);
+                Assert.Equal(2, Ui.Run(() => Ended.Count));
+                Assert.All(Ended, Args => Assert.Null(Args.Error));
+            }
+            finally
+            {
+                Device.CloseDevice();
+                Usb.Stop(null);
             }
         }
     }

@@ -145,6 +145,14 @@ namespace PS21_Configuration.Tests
                 Assert.Equal(-10.0, Get.Result);
                 Assert.Equal("iv0 -3", Next());
 
+                // no answer: the get fails after its timeout, and a late answer is a notification
+                Get = Task.Run(() => Ni.GetOutputVolume());
+                Request = "";
+                for (int Octet = 0; !Request.EndsWith("!") && (Octet = Amp.ReadByte()) >= 0; ) Request += (char)Octet;
+                Assert.IsType<AmpException>(Assert.Throws<AggregateException>(() => Get.Wait(3000)).InnerException);
+                Send("=sov:-16!");
+                Assert.Equal("ov -8", Next());
+
                 // VU characters, one unknown; then serial formats, the last one malformed: that drops the link
                 Send("=svu:09GZ!=sserfmt:7O2!");
                 Assert.Equal(new[] { "vu -65", "vu -14", "vu 0", "vu -65", "serfmt 7OddTwo" },

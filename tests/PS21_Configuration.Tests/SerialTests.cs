@@ -82,7 +82,7 @@ namespace PS21_Configuration.Tests
         }
 
         [Fact]
-        public void AGetLeftUnansweredGivesUpAndTheReaderOutlivesMalformedFrames()
+        public void AGetLeftUnansweredFailsMalformedFramesAreSkippedAndABadValueStillLetsDisconnectReturn()
         {
             using (PtyPair Cable = new PtyPair())
             using (SerialPort Amp = new SerialPort(Cable.Far, 9600) { ReadTimeout = 5000 })
@@ -91,6 +91,9 @@ namespace PS21_Configuration.Tests
                 SerialComPort Port = new SerialComPort();
                 Port.Open(new SerialPortParameters { PortName = Cable.Near });
                 PS21_SI Si = new PS21_SI(Port);
+                BlockingCollection<double> Heard = new BlockingCollection<double>();
+                Si.RegisterForVolumeChangeNotification(Heard.Add);
+                double Volume;
                 try
                 {
                     Task<double> Get = Task.Run(() => Si.GetOutputVolume());
@@ -98,24 +101,29 @@ namespace PS21_Configuration.Tests
                     Amp.Write("=sov:-12!");
                     Assert.Equal(-6.0, Get.Result);
 
-                    // no answer: the get returns after its timeout, and the link still serves the next one
+                    // no answer: the get fails after its timeout, a late answer is a notification,
+                    // and the link still serves the next get
                     Stopwatch Clock = Stopwatch.StartNew();
                     Get = Task.Run(() => Si.GetOutputVolume());
                     Assert.Equal("=gov", Amp.ReadTo("!"));
-                    Assert.True(Get.Wait(3000));
+                    Assert.IsType<AmpException>(Assert.Throws<AggregateException>(() => Get.Wait(3000)).InnerException);
                     Assert.InRange(Clock.ElapsedMilliseconds, 900, 3000);
+                    Amp.Write("=sov:-16!");
+                    Assert.True(Heard.TryTake(out Volume, 5000));
+                    Assert.Equal(-8.0, Volume);
                     Get = Task.Run(() => Si.GetOutputVolume());
                     Assert.Equal("=gov", Amp.ReadTo("!"));
                     Amp.Write("=sov:-20!");
                     Assert.Equal(-10.0, Get.Result);
 
                     // a get from the amp, an item without value, a value with two colons, junk, an unknown item
-                    BlockingCollection<double> Heard = new BlockingCollection<double>();
-                    Si.RegisterForVolumeChangeNotification(Heard.Add);
                     Amp.Write("=gov!=sov!=sov:1:2!junk=sfoo:3!=sov:-30!");
-                    double Volume;
                     Assert.True(Heard.TryTake(out Volume, 5000));
                     Assert.Equal(-15.0, Volume);
+
+                    // a value that does not parse ends the reader: Disconnect returns all the same
+                    Amp.Write("=sov:abc!");
+                    Assert.True(Task.Run(() => Si.Disconnect()).Wait(5000), "Disconnect hung");
                 }
                 finally
                 {

@@ -721,11 +721,11 @@ namespace PS21_Configuration
         {
             SerialPortParameters Params = new SerialPortParameters();
 
-            m_WaitingForResponse[m_bitSerialBaudRate] = true;
+            m_WaitingForResponseCom[m_bitSerialBaudRate] = true;
             CommandResponse(c_sSerialBaudRate);
             Params.BaudRate = Convert.ToInt32(new string(m_ResponseValue));
 
-            m_WaitingForResponse[m_bitSerialFormat] = true;
+            m_WaitingForResponseCom[m_bitSerialFormat] = true;
             CommandResponse(c_sSerialFormat);
             Parity FormatParity = Parity.None;
             int FormatDataBits = 8;
@@ -1315,7 +1315,11 @@ namespace PS21_Configuration
 
             if (!m_ResponseWait.WaitOne(c_ResponseTimeoutMS))
             {
-                Console.WriteLine(String.Format("Serial interface timeout waiting for response to command {0}", Command));
+                // No reply: wait for none any more (a late one is a notification), and give the caller no value
+                m_WaitingForResponse = new BitVector32();
+                m_WaitingForResponseEQ = new BitVector32();
+                m_WaitingForResponseCom = new BitVector32();
+                throw new AmpException(String.Format("Serial interface timeout waiting for response to command {0}", Command));
             }
         }
 
@@ -1410,6 +1414,8 @@ namespace PS21_Configuration
                                 if (Buffer[0] == c_StartChar)
                                 {
                                     eState = ResponseStates.Command;
+                                    ItemArray.Clear();
+                                    ValueArray.Clear();
                                 }
                                 else if (Buffer[0] == c_CommandTermination)
                                 {
@@ -1430,6 +1436,8 @@ namespace PS21_Configuration
                                 if (Buffer[0] == c_StartChar)
                                 {
                                     eState = ResponseStates.Command;
+                                    ItemArray.Clear();
+                                    ValueArray.Clear();
                                 }
                                 else if (Buffer[0] == c_ItemValueDelimiter)
                                 {
@@ -2078,10 +2086,10 @@ namespace PS21_Configuration
                     }
                 case c_sSerialBaudRate:                   // The serial port configuration gets changed
                     {
-                        if (m_WaitingForResponse[m_bitSerialBaudRate])
+                        if (m_WaitingForResponseCom[m_bitSerialBaudRate])
                         {
                             m_ResponseValue = Value;
-                            m_WaitingForResponse[m_bitSerialBaudRate] = false;
+                            m_WaitingForResponseCom[m_bitSerialBaudRate] = false;
                             m_ResponseWait.Set();
                         }
                         else
@@ -2093,10 +2101,10 @@ namespace PS21_Configuration
                     }
                 case c_sSerialFormat:                   // The serial port configuration gets changed
                     {
-                        if (m_WaitingForResponse[m_bitSerialFormat])
+                        if (m_WaitingForResponseCom[m_bitSerialFormat])
                         {
                             m_ResponseValue = Value;
-                            m_WaitingForResponse[m_bitSerialFormat] = false;
+                            m_WaitingForResponseCom[m_bitSerialFormat] = false;
                             m_ResponseWait.Set();
                         }
                         else
@@ -2223,6 +2231,8 @@ namespace PS21_Configuration
             {
                 Console.WriteLine("Serial Interface Response Thread End");
             }
+            // The thread is gone, after an error too: let Disconnect go on
+            m_ResponseThread = null;
         }
 
         #endregion

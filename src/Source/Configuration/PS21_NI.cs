@@ -658,10 +658,10 @@ namespace PS21_Configuration
         public SerialPortParameters GetSerialConfiguration()
         {
             SerialPortParameters Params = new SerialPortParameters();
-            m_WaitingForResponse[m_bitSerialBaudRate] = true;
+            m_WaitingForResponseCom[m_bitSerialBaudRate] = true;
             CommandResponse(c_sSerialBaudRate);
             Params.BaudRate = Convert.ToInt32(new string(m_ResponseValue));
-            m_WaitingForResponse[m_bitSerialFormat] = true;
+            m_WaitingForResponseCom[m_bitSerialFormat] = true;
             CommandResponse(c_sSerialFormat);
             Parity eParity = Parity.None;
             Int32 DataBits = 8;
@@ -1146,7 +1146,11 @@ namespace PS21_Configuration
             CommandGet(Command);
             if (!m_ResponseWait.WaitOne(c_ResponseTimeoutMS))
             {
-                Console.WriteLine(String.Format("Serial interface timeout waiting for response to command {0}", Command));
+                // No reply: wait for none any more (a late one is a notification), and give the caller no value
+                m_WaitingForResponse = new BitVector32();
+                m_WaitingForResponseEQ = new BitVector32();
+                m_WaitingForResponseCom = new BitVector32();
+                throw new AmpException(String.Format("Network interface timeout waiting for response to command {0}", Command));
             }
         }
 
@@ -1182,6 +1186,8 @@ namespace PS21_Configuration
                     if (RxBuffer[0] == c_StartChar)
                     {
                         m_ResponseState = ResponseStates.Command;
+                        m_Item.Clear();
+                        m_Value.Clear();
                     }
                     else if (RxBuffer[0] == c_CommandTermination)
                     {
@@ -1200,6 +1206,8 @@ namespace PS21_Configuration
                     if (RxBuffer[0] == c_StartChar)
                     {
                         m_ResponseState = ResponseStates.Command;
+                        m_Item.Clear();
+                        m_Value.Clear();
                     }
                     else if (RxBuffer[0] == c_ItemValueDelimiter)
                     {
@@ -1753,10 +1761,10 @@ namespace PS21_Configuration
                     }
                     break;
                 case c_sSerialBaudRate:
-                    if (m_WaitingForResponse[m_bitSerialBaudRate])
+                    if (m_WaitingForResponseCom[m_bitSerialBaudRate])
                     {
                         m_ResponseValue = Value;
-                        m_WaitingForResponse[m_bitSerialBaudRate] = false;
+                        m_WaitingForResponseCom[m_bitSerialBaudRate] = false;
                         m_ResponseWait.Set();
                     }
                     else
@@ -1768,10 +1776,10 @@ namespace PS21_Configuration
                     }
                     break;
                 case c_sSerialFormat:
-                    if (m_WaitingForResponse[m_bitSerialFormat])
+                    if (m_WaitingForResponseCom[m_bitSerialFormat])
                     {
                         m_ResponseValue = Value;
-                        m_WaitingForResponse[m_bitSerialFormat] = false;
+                        m_WaitingForResponseCom[m_bitSerialFormat] = false;
                         m_ResponseWait.Set();
                     }
                     else
