@@ -1,7 +1,7 @@
 /*
  * Stand-in for the PS21 ("PowerShape 2.1") amplifier on USB, which cannot be had here: the HID
  * device model that win32.c presents when the plug file says "amp". It holds the amp's settings,
- * answers the feature reports of src/C_/PS21_Configuration_vs2010/PS21.cs from them, takes the
+ * answers the feature reports of src/PS21_Configuration/PS21.cs from them, takes the
  * report 15 commands (presets, boot to the updater) and produces the
  * input reports (a change made by the amp itself, and the VU meters every 100 ms).
  * Not part of the program.

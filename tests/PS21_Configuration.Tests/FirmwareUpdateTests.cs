@@ -169,7 +169,7 @@ namespace PS21_Configuration.Tests
     }
 
     /// <summary>
-    /// Update files (.fwu) as src/PS21_Fireware_Update_GUI/FirmwareUpdate.cs reads them, and the
+    /// Update files (.fwu) as src/PS21_Configuration/FirmwareUpdate.cs reads them, and the
     /// update dialog driven from the point where a file has been chosen.
     /// </summary>
     static class Fwu
