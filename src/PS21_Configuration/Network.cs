@@ -103,10 +103,10 @@ namespace PS21_Configuration
 
                 m_TcpClient.GetStream().BeginRead(m_ReceiveBuffer, 0, c_ReceiveBufferSize, new AsyncCallback(ReadFromStream), null);
             }
-            catch (Exception Exception)
+            catch (Exception ex)
             {
                 m_TcpClient = null;
-                throw Exception;
+                throw ex;
             }
         }
 
@@ -124,13 +124,13 @@ namespace PS21_Configuration
                         m_TcpClient.GetStream().Close();
                     }
                 }
-                catch (Exception Exception)
+                catch (Exception ex)
                 {
-                    string Description = string.Format("{0}:{1}", Exception.GetType().ToString(), Exception.Message);
-                    LogRecord LogRecord = new LogRecord(LogRecord.RecordType.Error, "E3100",
+                    string Description = string.Format("{0}:{1}", ex.GetType().ToString(), ex.Message);
+                    LogRecord Rec = new LogRecord(LogRecord.RecordType.Error, "E3100",
                         "Network Interface Error",
                         Description);
-                    Log.Instance.Add(LogRecord);
+                    Log.Instance.Add(Rec);
                 }
                 finally
                 {
@@ -200,13 +200,13 @@ namespace PS21_Configuration
                     this.Close();
                 }
             }
-            catch(Exception Exception)
+            catch(Exception ex)
             {
-                string Description = string.Format("{0}:{1}", Exception.GetType().ToString(), Exception.Message);
-                LogRecord LogRecord = new LogRecord(LogRecord.RecordType.Error, "E3100",
+                string Description = string.Format("{0}:{1}", ex.GetType().ToString(), ex.Message);
+                LogRecord Rec = new LogRecord(LogRecord.RecordType.Error, "E3100",
                     "Network Interface Error",
                     Description);
-                Log.Instance.Add(LogRecord);
+                Log.Instance.Add(Rec);
                 this.Close();
             }
         }

@@ -25,7 +25,7 @@ namespace PS21_Configuration
         private const Byte c_nFeatureReportFirmwareUpdate = 15;
         private const Byte c_nFeatureReportCpuStatus = 16;
         private const Byte c_nFeatureReportDsp1Status = 17;
-        private const Byte c_nFeatureReportDsp2tatus = 18;
+        private const Byte c_nFeatureReportDsp2Status = 18;
         private const Byte c_nFeatureReportReceiverStatus = 19;
         private const Byte c_nFeatureReportChannelStatus = 20;
         private const Byte c_nFeatureReportAmplifierStatus = 21;
@@ -753,7 +753,7 @@ namespace PS21_Configuration
             Boolean bRetVal = true;
 
             ReadDigitalReceiverStatus();
-            Int32 nFreq = (m_bvReceiverStatus.Data >> (8)) & 0x0F;
+            Int32 nFreq = (m_bvReceiverStatus.Data >> 8) & 0x0F;
 
             switch (eFreq) {
             case SampleFreq.Freq44KHz:
@@ -839,17 +839,17 @@ namespace PS21_Configuration
                                                                     c_nReportInputVolumesSize);
             volDigital = (SByte)rcvBuff[0] / 2.0;
             volAnalog = (SByte)rcvBuff[1] / 2.0;
-            //  Silently discard the value in rcvBuff[2], bluto is no longer used.
+            //  Silently discard the value in rcvBuff[2], bluetooth is no longer used.
         }
 
         public void SetInputVolumes(Double volDigital, Double volAnalog)
         {
-            Double volBluTooth = PS21.c_fVolumeMuted;       ////  Set to minimum since no longer used.
-            Byte[] setBuff = new Byte[3];
+            Double volBluetooth = PS21.c_fVolumeMuted;       ////  Set to minimum since no longer used.
+            Byte[] setBuff = new Byte[c_nReportInputVolumesSize];
 
             setBuff[0] = (Byte)(SByte)(volDigital * 2);
             setBuff[1] = (Byte)(SByte)(volAnalog * 2);
-            setBuff[2] = (Byte)(SByte)(volBluTooth * 2);
+            setBuff[2] = (Byte)(SByte)(volBluetooth * 2);
 
             m_AudioController.SetFeatureReport(c_nFeatureReportInputVolumes, setBuff);
         }
@@ -864,7 +864,7 @@ namespace PS21_Configuration
 
         public void SetOutputVolume(Double vol)
         {
-            Byte[] setBuff = new Byte[1];
+            Byte[] setBuff = new Byte[c_nReportOutputVolumeSize];
 
             setBuff[0] = (Byte)(SByte)(vol * 2);
             m_AudioController.SetFeatureReport(c_nFeatureReportOutputVolume, setBuff);
@@ -876,7 +876,7 @@ namespace PS21_Configuration
             Byte[] rcvBuff = m_AudioController.GetFeatureReport(c_nFeatureReportCompressor, c_nReportCompressorSize);
 
             Threshold = (SByte)rcvBuff[1] / 2.0;
-            Ratio = (Double)rcvBuff[2] / 10.0;
+            Ratio = rcvBuff[2] / 10.0;
             AttackRate = (UInt16)(rcvBuff[3] * 2);
             ReleaseRate = (UInt16)(rcvBuff[4] * 10);
             MakeUpVolume = (SByte)rcvBuff[5] / 2.0;
@@ -1108,28 +1108,28 @@ namespace PS21_Configuration
             SerialPortParameters spParams = new SerialPortParameters();
 
             switch (nReportBuffer[0]) {
-            case (0):
+            case 0:
                 spParams.BaudRate = 1200;
                 break;
-            case (1):
+            case 1:
                 spParams.BaudRate = 2400;
                 break;
-            case (2):
+            case 2:
                 spParams.BaudRate = 4800;
                 break;
-            case (3):
+            case 3:
                 spParams.BaudRate = 9600;
                 break;
-            case (4):
+            case 4:
                 spParams.BaudRate = 19200;
                 break;
-            case (5):
+            case 5:
                 spParams.BaudRate = 38400;
                 break;
-            case (6):
+            case 6:
                 spParams.BaudRate = 57600;
                 break;
-            case (7):
+            case 7:
                 spParams.BaudRate = 115200;
                 break;
             default:
@@ -1768,9 +1768,9 @@ namespace PS21_Configuration
                 ////  Mute mask for analog/digital inputs has changed
                 case c_nInputReportInputMutes: {         ////  nByteBuffer[1..3]
                         if (m_InputMutesChangeCallback != null) {
-                            Boolean DIgital = (nReportBuffer[0] == 1 ? true : false);
+                            Boolean Digital = (nReportBuffer[0] == 1 ? true : false);
                             Boolean Analog = (nReportBuffer[1] == 1 ? true : false);
-                            m_InputMutesChangeCallback(DIgital, Analog);
+                            m_InputMutesChangeCallback(Digital, Analog);
                         }
 
                         break;

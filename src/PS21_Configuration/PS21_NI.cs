@@ -116,7 +116,7 @@ namespace PS21_Configuration
         public delegate void VolumeChange_Callback(double Value);
         public delegate void VU_Meter_Callback(double Value);
         public delegate void InputVolumeChange_Callback(double Volume);
-        public delegate void InputMuteChange_Callback(bool Input);
+        public delegate void InputMuteChange_Callback(bool Mute);
         public delegate void OutputMuteChange_Callback(bool Mute);
         public delegate void CompressorChange_Callback(double Value);
         public delegate void CompressorRateChange_Callback(UInt16 Rate);
@@ -789,10 +789,8 @@ namespace PS21_Configuration
 
         public void SetInputMutes(bool DigitalInput, bool AnalogInput)
         {
-            string Item = c_sInputMute + "0";
-            CommandSet(Item, DigitalInput ? "1" : "0");
-            Item = c_sInputMute + "1";
-            CommandSet(Item, AnalogInput ? "1" : "0");
+            CommandSet(c_sInputMute + "0", DigitalInput ? "1" : "0");
+            CommandSet(c_sInputMute + "1", AnalogInput ? "1" : "0");
         }
 
         public bool GetOutputMute()

@@ -217,7 +217,7 @@ namespace PS21_Configuration
         public delegate void InputVolumeChange_Callback(double Volume);
         private InputVolumeChange_Callback m_DigitalInputVolumeChangeCallback;
         private InputVolumeChange_Callback m_AnalogInputVolumeChangeCallback;
-        public delegate void InputMuteChange_Callback(bool Input);
+        public delegate void InputMuteChange_Callback(bool Mute);
         private InputMuteChange_Callback m_DigitalInputMuteChangeCallback;
         private InputMuteChange_Callback m_AnalogInputMuteChangeCallback;
         public delegate void OutputMuteChange_Callback(bool Mute);
@@ -348,7 +348,7 @@ namespace PS21_Configuration
 
         /********************************* PS21 Specific Functions ***********************************/
 
-        #region Ampflier Specific Functions
+        #region Amplifier Specific Functions
         public void GetAppFirmwareVersion(ref byte MajorRev, ref byte MinorRev)
         {
             m_WaitingForResponse[m_bitVersion] = true;
@@ -454,34 +454,27 @@ namespace PS21_Configuration
 
         public void GetInputVolumes(ref double volDigital, ref double volAnalog)
         {
-            char[] ascVol;
-
             m_WaitingForResponse[m_bitInputVolumeDigital] = true;
-            CommandResponse("iv0");
-            ascVol = m_ResponseValue;
-            volDigital = Convert.ToDouble(new string(ascVol)) / 2;
+            CommandResponse(c_sInputVolumes + "0");
+            volDigital = Convert.ToDouble(new string(m_ResponseValue)) / 2;
 
             m_WaitingForResponse[m_bitInputVolumeAnalog] = true;
-            CommandResponse("iv1");
-            ascVol = m_ResponseValue;
-            volAnalog = Convert.ToDouble(new string(ascVol)) / 2;
+            CommandResponse(c_sInputVolumes + "1");
+            volAnalog = Convert.ToDouble(new string(m_ResponseValue)) / 2;
         }
 
         public void SetInputVolumes(double volDigital, double volAnalog)
         {
-            CommandSet("iv0", (volDigital * 2).ToString());
-            CommandSet("iv1", (volAnalog * 2).ToString());
+            CommandSet(c_sInputVolumes + "0", (volDigital * 2).ToString());
+            CommandSet(c_sInputVolumes + "1", (volAnalog * 2).ToString());
         }
 
         public double GetOutputVolume()
         {
-            char[] ascVol;
-
             m_WaitingForResponse[m_bitOutputVolume] = true;
             CommandResponse(c_sOutputVolume);
-            ascVol = m_ResponseValue;
 
-            return Convert.ToDouble(new string(ascVol)) / 2;
+            return Convert.ToDouble(new string(m_ResponseValue)) / 2;
         }
 
         public void SetOutputVolume(double vol)
@@ -536,11 +529,11 @@ namespace PS21_Configuration
         public void GetLowShelfEQ(ref double Level, ref double Q, ref UInt16 Frequency)
         {
             m_WaitingForResponseEQ[m_bitGainLow] = true;
-            CommandResponse("eq0");
+            CommandResponse(c_sEqualizerGain + "0");
             Level = Convert.ToDouble(new string(m_ResponseValue)) / 2;
 
             m_WaitingForResponseEQ[m_bitFreqLow] = true;
-            CommandResponse("eqf0");
+            CommandResponse(c_sEqualizerFreq + "0");
             Frequency = Convert.ToUInt16(new string(m_ResponseValue));
         }
 
@@ -552,15 +545,15 @@ namespace PS21_Configuration
         public void GetMid1EQ(ref double Level, ref double Q, ref UInt16 Frequency)
         {
             m_WaitingForResponseEQ[m_bitGainMid1] = true;
-            CommandResponse("eq1");
+            CommandResponse(c_sEqualizerGain + "1");
             Level = Convert.ToDouble(new string(m_ResponseValue)) / 2;
 
             m_WaitingForResponseEQ[m_bitFreqMid1] = true;
-            CommandResponse("eqf1");
+            CommandResponse(c_sEqualizerFreq + "1");
             Frequency = Convert.ToUInt16(new string(m_ResponseValue));
 
             m_WaitingForResponseEQ[m_bitQMid1] = true;
-            CommandResponse("eqq1");
+            CommandResponse(c_sEqualizerQ + "1");
             Q = Convert.ToDouble(new string(m_ResponseValue)) / 10;
         }
 
@@ -572,15 +565,15 @@ namespace PS21_Configuration
         public void GetMid2EQ(ref double Level, ref double Q, ref UInt16 Frequency)
         {
             m_WaitingForResponseEQ[m_bitGainMid2] = true;
-            CommandResponse("eq2");
+            CommandResponse(c_sEqualizerGain + "2");
             Level = Convert.ToDouble(new string(m_ResponseValue)) / 2;
 
             m_WaitingForResponseEQ[m_bitFreqMid2] = true;
-            CommandResponse("eqf2");
+            CommandResponse(c_sEqualizerFreq + "2");
             Frequency = Convert.ToUInt16(new string(m_ResponseValue));
 
             m_WaitingForResponseEQ[m_bitQMid2] = true;
-            CommandResponse("eqq2");
+            CommandResponse(c_sEqualizerQ + "2");
             Q = Convert.ToDouble(new string(m_ResponseValue)) / 10;
         }
 
@@ -592,15 +585,15 @@ namespace PS21_Configuration
         public void GetMid3EQ(ref double Level, ref double Q, ref UInt16 Frequency)
         {
             m_WaitingForResponseEQ[m_bitGainMid3] = true;
-            CommandResponse("eq3");
+            CommandResponse(c_sEqualizerGain + "3");
             Level = Convert.ToDouble(new string(m_ResponseValue)) / 2;
 
             m_WaitingForResponseEQ[m_bitFreqMid3] = true;
-            CommandResponse("eqf3");
+            CommandResponse(c_sEqualizerFreq + "3");
             Frequency = Convert.ToUInt16(new string(m_ResponseValue));
 
             m_WaitingForResponseEQ[m_bitQMid3] = true;
-            CommandResponse("eqq3");
+            CommandResponse(c_sEqualizerQ + "3");
             Q = Convert.ToDouble(new string(m_ResponseValue)) / 10;
         }
 
@@ -612,11 +605,11 @@ namespace PS21_Configuration
         public void GetHighShelfEQ(ref double Level, ref double Q, ref UInt16 Frequency)
         {
             m_WaitingForResponseEQ[m_bitGainHigh] = true;
-            CommandResponse("eq4");
+            CommandResponse(c_sEqualizerGain + "4");
             Level = Convert.ToDouble(new string(m_ResponseValue)) / 2;
 
             m_WaitingForResponseEQ[m_bitFreqHigh] = true;
-            CommandResponse("eqf4");
+            CommandResponse(c_sEqualizerFreq + "4");
             Frequency = Convert.ToUInt16(new string(m_ResponseValue));
         }
 
@@ -863,23 +856,19 @@ namespace PS21_Configuration
         public void GetInputMutes(ref bool DigitalInput, ref bool AnalogInput)
         {
             m_WaitingForResponse[m_bitInputMuteDigital] = true;
-            CommandResponse("imute0");
+            CommandResponse(c_sInputMute + "0");
             DigitalInput = m_ResponseValue[0] == '1' ? true : false;
 
             m_WaitingForResponse[m_bitInputMuteAnalog] = true;
-            CommandResponse("imute1");
+            CommandResponse(c_sInputMute + "1");
             AnalogInput = m_ResponseValue[0] == '1' ? true : false;
         }
 
         public void SetInputMutes(bool DigitalInput, bool AnalogInput)
         {
-            string cmd;
+            CommandSet(c_sInputMute + "0", DigitalInput ? "1" : "0");
 
-            cmd = "imute0";
-            CommandSet(cmd, DigitalInput ? "1" : "0");
-
-            cmd = "imute1";
-            CommandSet(cmd, AnalogInput ? "1" : "0");
+            CommandSet(c_sInputMute + "1", AnalogInput ? "1" : "0");
         }
 
         public bool GetOutputMute()
@@ -1141,7 +1130,7 @@ namespace PS21_Configuration
             {
                 case '0':
                     {
-                        return -65;
+                        return c_fVolumeMuted - 1;
                     }
                 case '1':
                     {
@@ -1205,11 +1194,11 @@ namespace PS21_Configuration
                     }
                 case 'G':
                     {
-                        return 0;
+                        return c_fVolumeUnity;
                     }
                 default:
                     {
-                        return -65;
+                        return c_fVolumeMuted - 1;
                     }
             }
         }
@@ -1281,9 +1270,8 @@ namespace PS21_Configuration
         private void CommandGet(string Command)
         {
             string CommandString = string.Format("{0}{1}{2}{3}", c_StartChar, c_CommandGet, Command, c_CommandTermination);
-            Byte[] Message = new Byte[CommandString.Length];
-            UTF8Encoding ASCII = new UTF8Encoding();
-            Message = ASCII.GetBytes(CommandString);
+            UTF8Encoding Encoder = new UTF8Encoding();
+            Byte[] Message = Encoder.GetBytes(CommandString);
 
             m_AudioController.Write(Message, Message.Length);
         }
@@ -1296,9 +1284,8 @@ namespace PS21_Configuration
         private void CommandSet(string Command, string Data)
         {
             string CommandString = string.Format("{0}{1}{2}{3}{4}{5}", c_StartChar, c_CommandSet, Command, c_ItemValueDelimiter, Data, c_CommandTermination);
-            Byte[] Message = new Byte[CommandString.Length];
-            UTF8Encoding ASCII = new UTF8Encoding();
-            Message = ASCII.GetBytes(CommandString);
+            UTF8Encoding Encoder = new UTF8Encoding();
+            Byte[] Message = Encoder.GetBytes(CommandString);
 
             m_AudioController.Write(Message, Message.Length);
         }
@@ -1371,12 +1358,8 @@ namespace PS21_Configuration
                 {
                     m_AudioController.Read(ref Buffer, 1, ref ReadCount);
                 }
-                catch (Exception exception)
+                catch (TimeoutException)
                 {
-                    if (!typeof(TimeoutException).IsInstanceOfType(exception))
-                    {
-                        throw;
-                    }
                 }
                 if (ReadCount > 0)
                 {
@@ -1477,12 +1460,9 @@ namespace PS21_Configuration
         /// <param name="Value">The value for the item</param>
         private void ProcessResponse(char[] Item, char[] Value)
         {
-            string s = new string(Item);
-            Parity eParity;
-            int DataBits;
-            StopBits eStopBits;
+            string sItem = new string(Item);
 
-            switch (s)
+            switch (sItem)
             {
                 case c_sBootloaderVer:                     // Find version of bootloader
                 case c_sCpuVer:                     // Find version of app firmware
@@ -1504,7 +1484,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "iv0":                     // The input volume gets changed
+                case c_sInputVolumes + "0":                     // The input volume gets changed
                     {
                         if (m_WaitingForResponse[m_bitInputVolumeDigital])
                         {
@@ -1521,7 +1501,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "iv1":                     // The input volume gets changed
+                case c_sInputVolumes + "1":                     // The input volume gets changed
                     {
                         if (m_WaitingForResponse[m_bitInputVolumeAnalog])
                         {
@@ -1538,7 +1518,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "imute0":                     // The input mute digital gets changed
+                case c_sInputMute + "0":                     // The input mute digital gets changed
                     {
                         if (m_WaitingForResponse[m_bitInputMuteDigital])
                         {
@@ -1555,7 +1535,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "imute1":                     // The input mute analog gets changed
+                case c_sInputMute + "1":                     // The input mute analog gets changed
                     {
                         if (m_WaitingForResponse[m_bitInputMuteAnalog])
                         {
@@ -1710,7 +1690,7 @@ namespace PS21_Configuration
                         break;
                     }
 
-                case "eq0":                     // Low Shelf EQ gets changed
+                case c_sEqualizerGain + "0":                     // Low Shelf EQ gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitGainLow])
                         {
@@ -1727,7 +1707,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eq1":                     // Mid 1 EQ gets changed
+                case c_sEqualizerGain + "1":                     // Mid 1 EQ gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitGainMid1])
                         {
@@ -1744,7 +1724,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eq2":                     // Mid 2 EQ gets changed
+                case c_sEqualizerGain + "2":                     // Mid 2 EQ gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitGainMid2])
                         {
@@ -1761,7 +1741,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eq3":                     // Mid 3 EQ gets changed
+                case c_sEqualizerGain + "3":                     // Mid 3 EQ gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitGainMid3])
                         {
@@ -1778,7 +1758,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eq4":                     // High Shelf EQ gets changed
+                case c_sEqualizerGain + "4":                     // High Shelf EQ gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitGainHigh])
                         {
@@ -1795,7 +1775,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqf0":                     // The low shelf eq frequency gets changed
+                case c_sEqualizerFreq + "0":                     // The low shelf eq frequency gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitFreqLow])
                         {
@@ -1812,7 +1792,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqf1":                     // The mid 1 eq frequency gets changed
+                case c_sEqualizerFreq + "1":                     // The mid 1 eq frequency gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitFreqMid1])
                         {
@@ -1829,7 +1809,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqf2":                     // The mid 2 eq frequency gets changed
+                case c_sEqualizerFreq + "2":                     // The mid 2 eq frequency gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitFreqMid2])
                         {
@@ -1846,7 +1826,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqf3":                     // The mid 3 eq frequency gets changed
+                case c_sEqualizerFreq + "3":                     // The mid 3 eq frequency gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitFreqMid3])
                         {
@@ -1863,7 +1843,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqf4":                     // The high shelf eq frequency gets changed
+                case c_sEqualizerFreq + "4":                     // The high shelf eq frequency gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitFreqHigh])
                         {
@@ -1880,7 +1860,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqq1":                     // The mid 1 eq Q gets changed
+                case c_sEqualizerQ + "1":                     // The mid 1 eq Q gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitQMid1])
                         {
@@ -1897,7 +1877,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqq2":                     // The mid 2 eq Q gets changed
+                case c_sEqualizerQ + "2":                     // The mid 2 eq Q gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitQMid2])
                         {
@@ -1914,7 +1894,7 @@ namespace PS21_Configuration
                         }
                         break;
                     }
-                case "eqq3":                     // The mid 3 eq Q gets changed
+                case c_sEqualizerQ + "3":                     // The mid 3 eq Q gets changed
                     {
                         if (m_WaitingForResponseEQ[m_bitQMid3])
                         {
@@ -2111,9 +2091,9 @@ namespace PS21_Configuration
                         {
                             if (m_SerialConfigurationChangeCallback != null)
                             {
-                                eParity = Parity.None;
-                                DataBits = 8;
-                                eStopBits = StopBits.One;
+                                Parity eParity = Parity.None;
+                                int DataBits = 8;
+                                StopBits eStopBits = StopBits.One;
                                 ParseSerialFormat(new string(Value), ref eParity, ref DataBits, ref eStopBits);
                                 m_SerialConfigurationChangeCallback(eParity, DataBits, eStopBits, Handshake.None);
                             }
