@@ -15,11 +15,11 @@ namespace PS21_Configuration
         /// <summary>
         /// Shows the four firmware versions ("N/A" when no amplifier is connected).
         /// </summary>
-        public void SetVersion(string AppVersion, string DspVersion, string HwVersion, string BootloaderVersion)
+        public void SetVersion(string AppVersion, string Dsp1Version, string Dsp2Version, string BootloaderVersion)
         {
             AppVersionLabel.Text = "CPU firmware: " + AppVersion;
-            Dsp1VersionLabel.Text = "DSP 1 firmware: " + DspVersion;
-            Dsp2VersionLabel.Text = "DSP 2 firmware: " + HwVersion;
+            Dsp1VersionLabel.Text = "DSP 1 firmware: " + Dsp1Version;
+            Dsp2VersionLabel.Text = "DSP 2 firmware: " + Dsp2Version;
             BootloaderVersionLabel.Text = "Bootloader firmware: " + BootloaderVersion;
         }
     }

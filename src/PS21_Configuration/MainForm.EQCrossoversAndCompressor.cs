@@ -195,31 +195,31 @@ namespace PS21_Configuration
             if (response == DialogResult.OK)
             {
                 // Update form level low band output parameters
-                AmpParameters amp_params = new AmpParameters();
+                AmpParameters ampParameters = new AmpParameters();
                 
-                this.LowEQQNumericUpDown.Value = (decimal)amp_params.LowBandOutputEQ.Q;
-                SetEQLevel(this.LowEQTrackBar, amp_params.LowBandOutputEQ.Gain);
-                SetEQFrequency(amp_params.LowBandOutputEQ.Freq, this.LowEQComboBox);
+                this.LowEQQNumericUpDown.Value = (decimal)ampParameters.LowBandOutputEQ.Q;
+                SetEQLevel(this.LowEQTrackBar, ampParameters.LowBandOutputEQ.Gain);
+                SetEQFrequency(ampParameters.LowBandOutputEQ.Freq, this.LowEQComboBox);
 
                 // Update form mid1 band output parameters
-                this.Mid1EQQNumericUpDown.Value = (decimal)amp_params.Mid1BandOutputEQ.Q;
-                SetEQLevel(this.Mid1EQTrackBar, amp_params.Mid1BandOutputEQ.Gain);
-                SetEQFrequency(amp_params.Mid1BandOutputEQ.Freq, this.Mid1EQComboBox);
+                this.Mid1EQQNumericUpDown.Value = (decimal)ampParameters.Mid1BandOutputEQ.Q;
+                SetEQLevel(this.Mid1EQTrackBar, ampParameters.Mid1BandOutputEQ.Gain);
+                SetEQFrequency(ampParameters.Mid1BandOutputEQ.Freq, this.Mid1EQComboBox);
 
                 // Update form mid2 band output parameters
-                this.Mid2EQQNumericUpDown.Value = (decimal)amp_params.Mid2BandOutputEQ.Q;
-                SetEQLevel(this.Mid2EQTrackBar, amp_params.Mid2BandOutputEQ.Gain);
-                SetEQFrequency(amp_params.Mid2BandOutputEQ.Freq, this.Mid2EQComboBox);
+                this.Mid2EQQNumericUpDown.Value = (decimal)ampParameters.Mid2BandOutputEQ.Q;
+                SetEQLevel(this.Mid2EQTrackBar, ampParameters.Mid2BandOutputEQ.Gain);
+                SetEQFrequency(ampParameters.Mid2BandOutputEQ.Freq, this.Mid2EQComboBox);
 
                 // Update form mid3 band output parameters
-                this.Mid3EQQNumericUpDown.Value = (decimal)amp_params.Mid3BandOutputEQ.Q;
-                SetEQLevel(this.Mid3EQTrackBar, amp_params.Mid3BandOutputEQ.Gain);
-                SetEQFrequency(amp_params.Mid3BandOutputEQ.Freq, this.Mid3EQComboBox);
+                this.Mid3EQQNumericUpDown.Value = (decimal)ampParameters.Mid3BandOutputEQ.Q;
+                SetEQLevel(this.Mid3EQTrackBar, ampParameters.Mid3BandOutputEQ.Gain);
+                SetEQFrequency(ampParameters.Mid3BandOutputEQ.Freq, this.Mid3EQComboBox);
 
                 // Update form high band output parameters
-                this.HighEQQNumericUpDown.Value = (decimal)amp_params.HighBandOutputEQ.Q;
-                SetEQLevel(this.HighEQTrackBar, amp_params.HighBandOutputEQ.Gain);
-                SetEQFrequency(amp_params.HighBandOutputEQ.Freq, this.HighEQComboBox);
+                this.HighEQQNumericUpDown.Value = (decimal)ampParameters.HighBandOutputEQ.Q;
+                SetEQLevel(this.HighEQTrackBar, ampParameters.HighBandOutputEQ.Gain);
+                SetEQFrequency(ampParameters.HighBandOutputEQ.Freq, this.HighEQComboBox);
             }            
         }
 
@@ -629,20 +629,20 @@ namespace PS21_Configuration
 
             double threshold = (double)CompressorThresholdNumericUpDown.Value;
             double ratio = (double)CompressorRatioNumericUpDown.Value;
-            ushort attack_rate = (ushort)CompressorAttackNumericUpDown.Value;
-            ushort release_rate = (ushort)CompressorReleaseNumericUpDown.Value;
-            double make_up_gain = GetCompressorMakeupGainLevel();
+            ushort attackRate = (ushort)CompressorAttackNumericUpDown.Value;
+            ushort releaseRate = (ushort)CompressorReleaseNumericUpDown.Value;
+            double makeUpGain = GetCompressorMakeupGainLevel();
             if (m_AmpInterfaceHID.Attached == true)
             {
-                m_AmpPS21.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedSerial == true)
             {
-                m_AmpPS21_SI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_SI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedNetwork == true)
             {
-                m_AmpPS21_NI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_NI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
         }
 
@@ -664,20 +664,20 @@ namespace PS21_Configuration
 
             double threshold = (double)CompressorThresholdNumericUpDown.Value;
             double ratio = (double)CompressorRatioNumericUpDown.Value;
-            ushort attack_rate = (ushort)CompressorAttackNumericUpDown.Value;
-            ushort release_rate = (ushort)CompressorReleaseNumericUpDown.Value;
-            double make_up_gain = GetCompressorMakeupGainLevel();
+            ushort attackRate = (ushort)CompressorAttackNumericUpDown.Value;
+            ushort releaseRate = (ushort)CompressorReleaseNumericUpDown.Value;
+            double makeUpGain = GetCompressorMakeupGainLevel();
             if (m_AmpInterfaceHID.Attached == true)
             {
-                m_AmpPS21.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedSerial == true)
             {
-                m_AmpPS21_SI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_SI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedNetwork == true)
             {
-                m_AmpPS21_NI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_NI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
         }
 
@@ -699,20 +699,20 @@ namespace PS21_Configuration
 
             double threshold = (double)this.CompressorThresholdNumericUpDown.Value;
             double ratio = (double)this.CompressorRatioNumericUpDown.Value;
-            ushort attack_rate = (ushort)this.CompressorAttackNumericUpDown.Value;
-            ushort release_rate = (ushort)this.CompressorReleaseNumericUpDown.Value;
-            double make_up_gain = GetCompressorMakeupGainLevel();
+            ushort attackRate = (ushort)this.CompressorAttackNumericUpDown.Value;
+            ushort releaseRate = (ushort)this.CompressorReleaseNumericUpDown.Value;
+            double makeUpGain = GetCompressorMakeupGainLevel();
             if (m_AmpInterfaceHID.Attached == true)
             {
-                m_AmpPS21.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedSerial == true)
             {
-                m_AmpPS21_SI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_SI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedNetwork == true)
             {
-                m_AmpPS21_NI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_NI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
         }
 
@@ -734,20 +734,20 @@ namespace PS21_Configuration
 
             double threshold = (double)CompressorThresholdNumericUpDown.Value;
             double ratio = (double)CompressorRatioNumericUpDown.Value;
-            ushort attack_rate = (ushort)CompressorAttackNumericUpDown.Value;
-            ushort release_rate = (ushort)CompressorReleaseNumericUpDown.Value;
-            double make_up_gain = GetCompressorMakeupGainLevel();
+            ushort attackRate = (ushort)CompressorAttackNumericUpDown.Value;
+            ushort releaseRate = (ushort)CompressorReleaseNumericUpDown.Value;
+            double makeUpGain = GetCompressorMakeupGainLevel();
             if (m_AmpInterfaceHID.Attached == true)
             {
-                m_AmpPS21.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedSerial == true)
             {
-                m_AmpPS21_SI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_SI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
             else if (m_AmpConnectedNetwork == true)
             {
-                m_AmpPS21_NI.SetCompressor(threshold, ratio, attack_rate, release_rate, make_up_gain);
+                m_AmpPS21_NI.SetCompressor(threshold, ratio, attackRate, releaseRate, makeUpGain);
             }
         }
     }

@@ -105,12 +105,10 @@ namespace PS21_Configuration
 			Params.LeftRightSpeakerOffset = (double)SpeakerOffsetsLeftRightNumericUpDown.Value;
 			Params.SubSpeakerOffset = (double)SpeakerOffsetsSubNumericUpDown.Value;
 			Params.LeftRightCrossover.Freq = (ushort)CrossoverLeftRightFreqNumericUpDown.Value;
-			PS21.CrossoverType LR_Cross = GetCrossoverFilterType(CrossoverLeftRightHighPassFilterComboBox);
-			Params.LeftRightCrossover.Type = (byte)LR_Cross;
+			Params.LeftRightCrossover.Type = (byte)GetCrossoverFilterType(CrossoverLeftRightHighPassFilterComboBox);
 			Params.SubCrossover.Freq = (ushort)CrossoverSubLowPassFreqNumericUpDown.Value;
-			PS21.CrossoverType Sub_Cross = GetCrossoverFilterType(CrossoverSubLowPassFilterComboBox);
-			Params.SubCrossover.Type = (byte)Sub_Cross;
-			Params.OutputHighpassFilterEnable = (bool)Crossover40HzHighPassOnRadioButton.Checked;
+			Params.SubCrossover.Type = (byte)GetCrossoverFilterType(CrossoverSubLowPassFilterComboBox);
+			Params.OutputHighpassFilterEnable = Crossover40HzHighPassOnRadioButton.Checked;
 			Params.LowBandOutputEQ.Q = (double)LowEQQNumericUpDown.Value;
 			Params.LowBandOutputEQ.Gain = GetEQLevel(LowEQTrackBar);
 			Params.LowBandOutputEQ.Freq = GetEQFrequency(LowEQComboBox);

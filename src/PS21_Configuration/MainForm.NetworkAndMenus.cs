@@ -33,15 +33,15 @@ namespace PS21_Configuration
 			String AppVersion = String.Format("{0}.{1:D2}", Major, Minor);
 
 			m_AmpPS21_SI.GetDsp1FirmwareVersion(ref Major, ref Minor);
-			String DspVersion = String.Format("{0}.{1:D2}", Major, Minor);
+			String Dsp1Version = String.Format("{0}.{1:D2}", Major, Minor);
 
 			m_AmpPS21_SI.GetDsp2FirmwareVersion(ref Major, ref Minor);
-			String HwVersion = String.Format("{0}.{1:D2}", Major, Minor);
+			String Dsp2Version = String.Format("{0}.{1:D2}", Major, Minor);
 
 			m_AmpPS21_SI.GetBootloaderFirmwareVersion(ref Major, ref Minor);
 			String BootloaderVersion = String.Format("{0}.{1:D2}", Major, Minor);
 
-			m_AboutBoxDialog.SetVersion(AppVersion, DspVersion, HwVersion, BootloaderVersion);
+			m_AboutBoxDialog.SetVersion(AppVersion, Dsp1Version, Dsp2Version, BootloaderVersion);
 
 			Params.SerialPortParams.PortName = (String)SerialPortComboBox.SelectedItem;
 
@@ -225,15 +225,15 @@ namespace PS21_Configuration
 			String AppVersion = String.Format("{0}.{1:D2}", Major, Minor);
 
 			m_AmpPS21_NI.GetDsp1FirmwareVersion(ref Major, ref Minor);
-			String DspVersion = String.Format("{0}.{1:D2}", Major, Minor);
+			String Dsp1Version = String.Format("{0}.{1:D2}", Major, Minor);
 
 			m_AmpPS21_NI.GetDsp2FirmwareVersion(ref Major, ref Minor);
-			String HwVersion = String.Format("{0}.{1:D2}", Major, Minor);
+			String Dsp2Version = String.Format("{0}.{1:D2}", Major, Minor);
 
 			m_AmpPS21_NI.GetBootloaderFirmwareVersion(ref Major, ref Minor);
 			String BootloaderVersion = String.Format("{0}.{1:D2}", Major, Minor);
 
-			m_AboutBoxDialog.SetVersion(AppVersion, DspVersion, HwVersion, BootloaderVersion);
+			m_AboutBoxDialog.SetVersion(AppVersion, Dsp1Version, Dsp2Version, BootloaderVersion);
 
 			Params.SerialPortParams.PortName = (String)SerialPortComboBox.SelectedItem;
 

@@ -23,8 +23,6 @@ namespace PS21_Configuration
             }
             else
             {
-                AmpParameters Parameters = new AmpParameters();
-
                 double Threshold = (double)this.CompressorThresholdNumericUpDown.Value;
                 double Ratio = (double)this.CompressorRatioNumericUpDown.Value;
                 UInt16 Attack = (UInt16)this.CompressorAttackNumericUpDown.Value;
@@ -56,8 +54,8 @@ namespace PS21_Configuration
             {
                 AmpParameters Parameters = new AmpParameters();
 
-                this.CompressorThresholdNumericUpDown.Value = (decimal)(double)Parameters.Compressor.Threshold;
-                this.CompressorRatioNumericUpDown.Value = (decimal)(double)Parameters.Compressor.Ratio;
+                this.CompressorThresholdNumericUpDown.Value = (decimal)Parameters.Compressor.Threshold;
+                this.CompressorRatioNumericUpDown.Value = (decimal)Parameters.Compressor.Ratio;
                 this.CompressorAttackNumericUpDown.Value = (decimal)Parameters.Compressor.AttackRate;
                 this.CompressorReleaseNumericUpDown.Value = (decimal)Parameters.Compressor.ReleaseRate;
                 this.SetCompressorMakeupGainLevel(Parameters.Compressor.MakeUpVolume);
@@ -109,19 +107,19 @@ namespace PS21_Configuration
                 return;
             }
 
-            sbyte Set = (sbyte)(StereoEffectTrackBar.Value - 100);
+            sbyte StereoEffect = (sbyte)(StereoEffectTrackBar.Value - 100);
 
             if (m_AmpInterfaceHID.Attached)
             {
-                m_AmpPS21.SetStereoEffect(Set);
+                m_AmpPS21.SetStereoEffect(StereoEffect);
             }
             else if (m_AmpConnectedSerial)
             {
-                m_AmpPS21_SI.SetStereoEffect(Set);
+                m_AmpPS21_SI.SetStereoEffect(StereoEffect);
             }
             else if (m_AmpConnectedNetwork)
             {
-                m_AmpPS21_NI.SetStereoEffect(Set);
+                m_AmpPS21_NI.SetStereoEffect(StereoEffect);
             }
         }
         #endregion
@@ -150,14 +148,14 @@ namespace PS21_Configuration
                 return;
             }
 
-            var Set = (this.OutputVolumeTrackBar.Value - 128) / 2.0;
-            if (Set < -63.5)
+            var Volume = (this.OutputVolumeTrackBar.Value - 128) / 2.0;
+            if (Volume < -63.5)
             {
                 OutputVolumeLabel.Text = "-Inf";
             }
             else
             {
-                OutputVolumeLabel.Text = Set.ToString("+0.0; -0.0; +0.0") + " dB";
+                OutputVolumeLabel.Text = Volume.ToString("+0.0; -0.0; +0.0") + " dB";
             }
 
             if (m_AmpChangedOutputVolume)
@@ -168,15 +166,15 @@ namespace PS21_Configuration
             {
                 if (m_AmpInterfaceHID.Attached)
                 {
-                    m_AmpPS21.SetOutputVolume(Set);
+                    m_AmpPS21.SetOutputVolume(Volume);
                 }
                 else if (m_AmpConnectedSerial)
                 {
-                    m_AmpPS21_SI.SetOutputVolume(Set);
+                    m_AmpPS21_SI.SetOutputVolume(Volume);
                 }
                 else if (m_AmpConnectedNetwork)
                 {
-                    m_AmpPS21_NI.SetOutputVolume(Set);
+                    m_AmpPS21_NI.SetOutputVolume(Volume);
                 }
             }
         }

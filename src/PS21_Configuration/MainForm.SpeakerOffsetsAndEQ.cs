@@ -37,7 +37,7 @@ namespace PS21_Configuration
             else
             {
                 var delay = (byte)PowerSaveDelayNumericUpDown.Value;
-                var threshold = (double)(double)PowerSaveThresholdNumericUpDown.Value;
+                var threshold = (double)PowerSaveThresholdNumericUpDown.Value;
 
                 if (m_AmpInterfaceHID.Attached)
                 {
@@ -67,7 +67,7 @@ namespace PS21_Configuration
             else
             {
                 var delay = (byte)PowerSaveDelayNumericUpDown.Value;
-                var threshold = (double)(double)PowerSaveThresholdNumericUpDown.Value;
+                var threshold = (double)PowerSaveThresholdNumericUpDown.Value;
 
                 if (m_AmpInterfaceHID.Attached)
                 {
@@ -99,7 +99,7 @@ namespace PS21_Configuration
             else
             {
                 m_AmpChangedSpeakerOffsetsLeftRight = true;
-                SpeakerOffsetsLeftRightNumericUpDown.Value = (decimal)(double)Offset;
+                SpeakerOffsetsLeftRightNumericUpDown.Value = (decimal)Offset;
                 m_AmpChangedSpeakerOffsetsLeftRight = false;
             }
         }
@@ -113,7 +113,7 @@ namespace PS21_Configuration
             else
             {
                 m_AmpChangedSpeakerOffsetsSub = true;
-                SpeakerOffsetsSubNumericUpDown.Value = (decimal)(double)Offset;
+                SpeakerOffsetsSubNumericUpDown.Value = (decimal)Offset;
                 m_AmpChangedSpeakerOffsetsSub = false;
             }            
         }
@@ -130,8 +130,8 @@ namespace PS21_Configuration
             }
             else
             {
-                double leftRightOffset = (double)(double)SpeakerOffsetsLeftRightNumericUpDown.Value;
-                double subwooferOffset = (double)(double)SpeakerOffsetsSubNumericUpDown.Value;
+                double leftRightOffset = (double)SpeakerOffsetsLeftRightNumericUpDown.Value;
+                double subwooferOffset = (double)SpeakerOffsetsSubNumericUpDown.Value;
 
                 if (m_AmpInterfaceHID.Attached)
                 {
@@ -160,8 +160,8 @@ namespace PS21_Configuration
             }
             else
             {
-                double leftRightOffset = (double)(double)SpeakerOffsetsLeftRightNumericUpDown.Value;
-                double subwooferOffset = (double)(double)SpeakerOffsetsSubNumericUpDown.Value;
+                double leftRightOffset = (double)SpeakerOffsetsLeftRightNumericUpDown.Value;
+                double subwooferOffset = (double)SpeakerOffsetsSubNumericUpDown.Value;
 
                 if (m_AmpInterfaceHID.Attached)
                 {
@@ -208,7 +208,7 @@ namespace PS21_Configuration
             else
             {
                 m_AmpChangedLowEQQ = true;
-                LowEQQNumericUpDown.Value = (decimal)(double)Q;
+                LowEQQNumericUpDown.Value = (decimal)Q;
                 m_AmpChangedLowEQQ = false;
             }            
         }
@@ -240,7 +240,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(LowEQTrackBar);
-                var q = (double)(double)LowEQQNumericUpDown.Value;
+                var q = (double)LowEQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[LowEQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -273,7 +273,7 @@ namespace PS21_Configuration
                 else
                 {
                     var level = GetEQLevel(LowEQTrackBar);
-                    var q = (double)(double)LowEQQNumericUpDown.Value;
+                    var q = (double)LowEQQNumericUpDown.Value;
                     var freq = c_EqualizerFrequencies[LowEQComboBox.SelectedIndex];
 
                     if (m_AmpInterfaceHID.Attached)
@@ -308,7 +308,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(LowEQTrackBar);
-                var q = (double)(double)LowEQQNumericUpDown.Value;
+                var q = (double)LowEQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[LowEQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -356,7 +356,7 @@ namespace PS21_Configuration
             else
             {
                 m_AmpChangedMid1EQQ = true;
-                Mid1EQQNumericUpDown.Value = (decimal)(double)Q;
+                Mid1EQQNumericUpDown.Value = (decimal)Q;
                 m_AmpChangedMid1EQQ = false;
             }
         }
@@ -388,7 +388,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(Mid1EQTrackBar);
-                var q = (double)(double)Mid1EQQNumericUpDown.Value;
+                var q = (double)Mid1EQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[Mid1EQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -421,7 +421,7 @@ namespace PS21_Configuration
                 else
                 {
                     var level = GetEQLevel(Mid1EQTrackBar);
-                    var q = (double)(double)Mid1EQQNumericUpDown.Value;
+                    var q = (double)Mid1EQQNumericUpDown.Value;
                     var freq = c_EqualizerFrequencies[Mid1EQComboBox.SelectedIndex];
 
                     if (m_AmpInterfaceHID.Attached)
@@ -456,7 +456,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(Mid1EQTrackBar);
-                var q = (double)(double)Mid1EQQNumericUpDown.Value;
+                var q = (double)Mid1EQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[Mid1EQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -504,7 +504,7 @@ namespace PS21_Configuration
             else
             {
                 m_AmpChangedMid2EQQ = true;
-                Mid2EQQNumericUpDown.Value = (decimal)(double)Q;
+                Mid2EQQNumericUpDown.Value = (decimal)Q;
                 m_AmpChangedMid2EQQ = false;
             }
         }
@@ -536,7 +536,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(Mid2EQTrackBar);
-                var q = (double)(double)Mid2EQQNumericUpDown.Value;
+                var q = (double)Mid2EQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[Mid2EQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -569,7 +569,7 @@ namespace PS21_Configuration
                 else
                 {
                     var level = GetEQLevel(Mid2EQTrackBar);
-                    var q = (double)(double)Mid2EQQNumericUpDown.Value;
+                    var q = (double)Mid2EQQNumericUpDown.Value;
                     var freq = c_EqualizerFrequencies[Mid2EQComboBox.SelectedIndex];
 
                     if (m_AmpInterfaceHID.Attached)
@@ -604,7 +604,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(Mid2EQTrackBar);
-                var q = (double)(double)Mid2EQQNumericUpDown.Value;
+                var q = (double)Mid2EQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[Mid2EQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -652,7 +652,7 @@ namespace PS21_Configuration
             else
             {
                 m_AmpChangedMid3EQQ = true;
-                Mid3EQQNumericUpDown.Value = (decimal)(double)Q;
+                Mid3EQQNumericUpDown.Value = (decimal)Q;
                 m_AmpChangedMid3EQQ = false;
             }
         }
@@ -684,7 +684,7 @@ namespace PS21_Configuration
             else
             {
                 var level = GetEQLevel(Mid3EQTrackBar);
-                var q = (double)(double)Mid3EQQNumericUpDown.Value;
+                var q = (double)Mid3EQQNumericUpDown.Value;
                 var freq = c_EqualizerFrequencies[Mid3EQComboBox.SelectedIndex];
 
                 if (m_AmpInterfaceHID.Attached)
@@ -717,7 +717,7 @@ namespace PS21_Configuration
                 else
                 {
                     var level = GetEQLevel(Mid3EQTrackBar);
-                    var q = (double)(double)Mid3EQQNumericUpDown.Value;
+                    var q = (double)Mid3EQQNumericUpDown.Value;
                     var freq = c_EqualizerFrequencies[Mid3EQComboBox.SelectedIndex];
 
                     if (m_AmpInterfaceHID.Attached)

@@ -286,15 +286,15 @@ namespace PS21_Configuration
             byte MajorVersion = 0;
             byte MinorVersion = 0;
             m_AmpPS21.GetAppFirmwareVersion(ref MajorVersion, ref MinorVersion);
-            string version1 = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
-            Console.WriteLine("Main CPU Firmware Version: " + version1);
+            string AppVersion = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
+            Console.WriteLine("Main CPU Firmware Version: " + AppVersion);
             m_AmpPS21.GetDsp1FirmwareVersion(ref MajorVersion, ref MinorVersion);
-            string version2 = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
+            string Dsp1Version = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
             m_AmpPS21.GetDsp2FirmwareVersion(ref MajorVersion, ref MinorVersion);
-            string version3 = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
+            string Dsp2Version = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
             m_AmpPS21.GetBootloaderFirmwareVersion(ref MajorVersion, ref MinorVersion);
-            string version4 = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
-            m_AboutBoxDialog.SetVersion(version1, version2, version3, version4);
+            string BootloaderVersion = String.Format("{0}.{1:D2}", MajorVersion, MinorVersion);
+            m_AboutBoxDialog.SetVersion(AppVersion, Dsp1Version, Dsp2Version, BootloaderVersion);
 
             // set the serial port from the communication configuration
             ampParameters.SerialPortParams.PortName = (String)SerialPortComboBox.SelectedItem;
@@ -489,8 +489,8 @@ namespace PS21_Configuration
             else
             {
                 SerialPortComboBox.Enabled = true;
-                String sNoSerialPort = (String)SerialPortComboBox.SelectedItem;
-                if (sNoSerialPort == c_sNoComPortSelected)
+                String sSelectedPort = (String)SerialPortComboBox.SelectedItem;
+                if (sSelectedPort == c_sNoComPortSelected)
                 {
                     SerialPortConnectButton.Enabled = false;
                 }
@@ -521,8 +521,8 @@ namespace PS21_Configuration
         /// <param name="e"></param>
         private void SerialPortComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            String sNoSerialPort = (String)SerialPortComboBox.SelectedItem;
-            if (sNoSerialPort == c_sNoComPortSelected || (m_AmpInterfaceHID != null && m_AmpInterfaceHID.Attached) || (m_AmpFirmwareUpdateInterface != null && m_AmpFirmwareUpdateInterface.Attached))
+            String sSelectedPort = (String)SerialPortComboBox.SelectedItem;
+            if (sSelectedPort == c_sNoComPortSelected || (m_AmpInterfaceHID != null && m_AmpInterfaceHID.Attached) || (m_AmpFirmwareUpdateInterface != null && m_AmpFirmwareUpdateInterface.Attached))
             {
                 SerialPortConnectButton.Enabled = false;
             }
