@@ -8,7 +8,7 @@ namespace PS21_Configuration
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// Update file open button
+        /// Update button (to start the firmware update)
         /// </summary>
         private System.Windows.Forms.Button UpdateButton;
 

@@ -58,9 +58,9 @@ namespace PS21_Configuration
         /// <param name="e">Windows event args</param>
         private void OpenButton_Click(object sender, EventArgs e)
         {
-            DialogResult DialogResult = UpdateOpenFileDialog.ShowDialog();
+            DialogResult OpenResult = UpdateOpenFileDialog.ShowDialog();
 
-            if (DialogResult == DialogResult.OK)
+            if (OpenResult == DialogResult.OK)
             {
                 UpdateFileTextBox.Text = UpdateOpenFileDialog.FileName;
             }
@@ -107,7 +107,7 @@ namespace PS21_Configuration
                         // and also make sure that the file is a code image
                         else if (m_FileHeader.DataIsProgramCodeImage == false)
                         {
-                            MessageBox.Show(string.Format("Invalid file type: not code image"), "Update File Error",
+                            MessageBox.Show("Invalid file type: not code image", "Update File Error",
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Hand,
                                 MessageBoxDefaultButton.Button1);
@@ -124,7 +124,7 @@ namespace PS21_Configuration
 
                             if ((m_FileHeader.DataCRCPresent == true) && (CheckCRC != m_FileHeader.DataCRC))
                             {
-                                MessageBox.Show(string.Format("Data CRC error"), "Update File Error", MessageBoxButtons.OK,
+                                MessageBox.Show("Data CRC error", "Update File Error", MessageBoxButtons.OK,
                                     MessageBoxIcon.Hand,
                                     MessageBoxDefaultButton.Button1);
                             }
@@ -186,8 +186,7 @@ namespace PS21_Configuration
         {
             if (this.UpdatePctCompleteProgressBar.InvokeRequired)
             {
-                MethodInvoker methodInvoker = null;
-                this.UpdatePctCompleteProgressBar.Invoke(methodInvoker ?? (methodInvoker = () => this.FirmwareUpdateThread_ProgressChanged(sender, e)));
+                this.UpdatePctCompleteProgressBar.Invoke(new MethodInvoker(() => this.FirmwareUpdateThread_ProgressChanged(sender, e)));
             }
             else
             {
@@ -370,12 +369,12 @@ namespace PS21_Configuration
                                 }
                                 else if ((ItemId & 0xFFFFFF00) == STRING_ID_NUMBER)
                                 {
-                                    int ItemLenth = (int)ItemId & 0xFF;
-                                    if (ItemLenth % 4 == 0 && ItemLenth <= (HeaderPlusLength.Length - Pos))
+                                    int ItemLength = (int)ItemId & 0xFF;
+                                    if (ItemLength % 4 == 0 && ItemLength <= (HeaderPlusLength.Length - Pos))
                                     {
                                         this.m_FileHeader.StringPresent = true;
-                                        this.m_FileHeader.ProductName = Encoding.UTF8.GetString(HeaderPlusLength, Pos + 4, ItemLenth);
-                                        Pos += ItemLenth;
+                                        this.m_FileHeader.ProductName = Encoding.UTF8.GetString(HeaderPlusLength, Pos + 4, ItemLength);
+                                        Pos += ItemLength;
                                     }
                                     else
                                     {
@@ -384,11 +383,11 @@ namespace PS21_Configuration
                                 }
                                 else
                                 {
-                                    int ItemLenth = (int)ItemId & 0xFF;
-                                    if (ItemLenth % 4 == 0 && ItemLenth <= (HeaderPlusLength.Length - Pos))
+                                    int ItemLength = (int)ItemId & 0xFF;
+                                    if (ItemLength % 4 == 0 && ItemLength <= (HeaderPlusLength.Length - Pos))
                                     {
                                         this.m_FileHeader.UnknownItemPresent = true;
-                                        Pos += ItemLenth;
+                                        Pos += ItemLength;
                                     }
                                     else
                                     {

@@ -172,10 +172,10 @@ namespace PS21_Configuration
                         if (nStatus == c_nComplete)
                         {
                             lIndex = 0;
-                            byte MaxMajor = 0;
-                            byte MaxMinor = 0;
-                            FirmwareUpdaterGetVersion(ref MaxMajor, ref MaxMinor);
-                            if ((MaxMajor == 1) && (MaxMinor < 10))
+                            byte UpdaterMajor = 0;
+                            byte UpdaterMinor = 0;
+                            FirmwareUpdaterGetVersion(ref UpdaterMajor, ref UpdaterMinor);
+                            if ((UpdaterMajor == 1) && (UpdaterMinor < 10))
                             {
                                 nState = FirmwareUpdateState.Write;
                             }
@@ -260,10 +260,10 @@ namespace PS21_Configuration
                         if (nStatus == c_nComplete)
                         {
                             lIndex = 0;
-                            byte MaxMajor = 0;
-                            byte MaxMinor = 0;
-                            FirmwareUpdaterGetVersion(ref MaxMajor, ref MaxMinor);
-                            if ((MaxMajor == 1) && (MaxMinor < 10))
+                            byte UpdaterMajor = 0;
+                            byte UpdaterMinor = 0;
+                            FirmwareUpdaterGetVersion(ref UpdaterMajor, ref UpdaterMinor);
+                            if ((UpdaterMajor == 1) && (UpdaterMinor < 10))
                             { 
                                 nState = FirmwareUpdateState.Verify;
                             }
@@ -392,8 +392,7 @@ namespace PS21_Configuration
                 ByteArray[nIndex + 1] = ByteArray[nIndex + 2];
                 ByteArray[nIndex + 2] = nTemp;
             }
-            int nValue = System.BitConverter.ToInt32(ByteArray, nIndex);
-            return nValue;
+            return System.BitConverter.ToInt32(ByteArray, nIndex);
         }
 
         private byte[] Int32ToByteArray(Int32 Value, bool bBigEndian)

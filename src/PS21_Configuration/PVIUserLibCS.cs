@@ -239,8 +239,7 @@ namespace PS21_Configuration
             }
             else
             {
-                int nValue = Array.BinarySearch(c_BaudRateTable, BaudRate);
-                BaudRateComboBox.SelectedIndex = nValue;
+                BaudRateComboBox.SelectedIndex = Array.BinarySearch(c_BaudRateTable, BaudRate);
             }
         }
 
@@ -939,7 +938,7 @@ namespace PS21_Configuration
         /// </summary>
         private void InputReports(object sender, DoWorkEventArgs e)
         {
-            BackgroundWorker BackGroundWorker = sender as BackgroundWorker;
+            BackgroundWorker Worker = sender as BackgroundWorker;
             InputReportCallback callback = (InputReportCallback)e.Argument;
 
             Console.WriteLine("Starting to Monitor for HID:InputReports");
@@ -958,7 +957,7 @@ namespace PS21_Configuration
             Overlapped.OffsetHigh = 0;
             Overlapped.hEvent = nEvent;
 
-            while (!BackGroundWorker.CancellationPending)
+            while (!Worker.CancellationPending)
             {
                 if (Api.ReadFile(m_nDeviceHandle, pinnedPacket.AddrOfPinnedObject(), c_nInputReportMaxBytes, ref nBytesRead, ref Overlapped))
                 {

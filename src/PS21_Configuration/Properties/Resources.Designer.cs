@@ -51,8 +51,8 @@ namespace PS21_Configuration.Properties {
         {
             get
             {
-                object Rtn = ResourceManager.GetObject("highshelf", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(Rtn));
+                object obj = ResourceManager.GetObject("highshelf", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
 
@@ -60,8 +60,8 @@ namespace PS21_Configuration.Properties {
         {
             get
             {
-                object Rtn = ResourceManager.GetObject("lowshelf", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(Rtn));
+                object obj = ResourceManager.GetObject("lowshelf", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
 
@@ -69,8 +69,8 @@ namespace PS21_Configuration.Properties {
         {
             get
             {
-                object Rtn = ResourceManager.GetObject("peakdip", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(Rtn));
+                object obj = ResourceManager.GetObject("peakdip", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
             }
         }
     }
