@@ -42,7 +42,7 @@ static enum { IDLE, WRITING, VERIFYING } mode;
 static size_t address;          /* next block of the write or verify pass */
 static size_t written;          /* bytes the last write pass wrote */
 static int mismatch;            /* the verify pass found a difference */
-static int status, answer_data;
+static int status, answer_ready;
 static struct timespec busy_until;
 static unsigned char answer[4]; /* what VERS returns */
 
@@ -67,7 +67,7 @@ static void finish(long Microseconds, int Final)
     busy_until.tv_sec += busy_until.tv_nsec / 1000000000L;
     busy_until.tv_nsec %= 1000000000L;
     status = Final;
-    answer_data = 0;
+    answer_ready = 0;
 }
 
 static int busy(void)
@@ -100,7 +100,7 @@ static int boot_get_feature(unsigned char *Buffer, size_t Length)
     }
     pthread_mutex_lock(&lock);
     start();
-    if (answer_data)
+    if (answer_ready)
         memcpy(data, answer, 4);
     else
     {
@@ -138,7 +138,7 @@ static void command(const char *Cmd, const char **SwitchTo)
     {
         memset(answer, 0, 4);
         memcpy(answer, boot_version, 2);
-        answer_data = 1;
+        answer_ready = 1;
     }
     else if (!strcmp(Cmd, "WRFW"))
     {

@@ -414,7 +414,7 @@ static int MapBroadcasts(void)
    slots. */
 static void Broadcast(int Event, const char *Path)
 {
-    DEV_BROADCAST_DEVICEINTERFACE_A *Broadcast;
+    DEV_BROADCAST_DEVICEINTERFACE_A *Notice;
     x_event Message;
     size_t nSize = offsetof(DEV_BROADCAST_DEVICEINTERFACE_A, dbcc_name) + strlen(Path) + 1;
 
@@ -422,13 +422,13 @@ static void Broadcast(int Event, const char *Path)
     {
         return;
     }
-    Broadcast = (DEV_BROADCAST_DEVICEINTERFACE_A *)(g_Broadcasts + g_nBroadcast * c_nBroadcastSlot);
+    Notice = (DEV_BROADCAST_DEVICEINTERFACE_A *)(g_Broadcasts + g_nBroadcast * c_nBroadcastSlot);
     g_nBroadcast = (g_nBroadcast + 1) % (c_nBroadcastArea / c_nBroadcastSlot);
-    memset(Broadcast, 0, c_nBroadcastSlot);
-    Broadcast->dbcc_size = (DWORD)nSize;
-    Broadcast->dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
-    Broadcast->dbcc_classguid = c_HidGuid;
-    strcpy(Broadcast->dbcc_name, Path);
+    memset(Notice, 0, c_nBroadcastSlot);
+    Notice->dbcc_size = (DWORD)nSize;
+    Notice->dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
+    Notice->dbcc_classguid = c_HidGuid;
+    strcpy(Notice->dbcc_name, Path);
 
     memset(&Message, 0, sizeof Message);
     Message.xclient.type = X_CLIENT_MESSAGE;
@@ -438,7 +438,7 @@ static void Broadcast(int Event, const char *Path)
     Message.xclient.data.l[0] = (long)g_nWindow;
     Message.xclient.data.l[1] = WM_DEVICECHANGE;
     Message.xclient.data.l[2] = Event;
-    Message.xclient.data.l[3] = (long)(intptr_t)Broadcast;
+    Message.xclient.data.l[3] = (long)(intptr_t)Notice;
     g_XSendEvent(g_Display, g_nWindow, 0, 0, &Message);
     g_XFlush(g_Display);
 }

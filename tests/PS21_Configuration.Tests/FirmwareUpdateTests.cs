@@ -13,7 +13,7 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// Firmware update (job 10): from the menu through the bootloader of the USB stand-in and
+    /// Firmware update: from the menu through the bootloader of the USB stand-in and
     /// back, the checks of the update file, a verify that fails, then passes on a second Update, and
     /// an Update clicked while one runs.
     /// </summary>
@@ -181,15 +181,15 @@ namespace PS21_Configuration.Tests
         public static byte[] Image(uint Magic = 0x44616C48, uint ProductId = 0x000B0002, uint Kind = 0x636F6400)
         {
             byte[] Code = Enumerable.Range(0, 1000).Select(Index => (byte)(Index * 13 + 5)).ToArray();
-            byte[] File = new byte[32 + Code.Length];
+            byte[] Bytes = new byte[32 + Code.Length];
             uint[] Header = { Magic, 32, Kind, 0x64706904, ProductId, 0x63726304, Crc32(Code, Code.Length) };
             for (int Index = 0; Index < Header.Length; Index++)
             {
-                Put(File, 4 * Index, Header[Index]);
+                Put(Bytes, 4 * Index, Header[Index]);
             }
-            Put(File, 28, Crc32(File, 28));
-            Code.CopyTo(File, 32);
-            return File;
+            Put(Bytes, 28, Crc32(Bytes, 28));
+            Code.CopyTo(Bytes, 32);
+            return Bytes;
         }
 
         /// <summary>Image with one bit of the byte at At flipped.</summary>

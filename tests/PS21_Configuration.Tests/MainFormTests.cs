@@ -10,7 +10,7 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// Start (job 1) and preset files (job 2): the main window with no amplifier attached.
+    /// Start and preset files: the main window with no amplifier attached.
     /// </summary>
     public class MainFormTests
     {
@@ -119,7 +119,7 @@ namespace PS21_Configuration.Tests
             return Dialog =>
             {
                 Dialog.Controls.OfType<ComboBox>().Single(Box => Box.DropDownStyle == ComboBoxStyle.DropDown).Text = Name;
-                ((Button)Dialog.AcceptButton).PerformClick();
+                Dialog.AcceptButton.PerformClick();
             };
         }
     }

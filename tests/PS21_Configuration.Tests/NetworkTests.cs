@@ -13,8 +13,8 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// The network link (job 5): MainForm against the amp simulator on loopback, presets loaded
-    /// and saved on it (job 7), and the rules of PS21_NI.
+    /// The network link: MainForm against the amp simulator on loopback, presets loaded
+    /// and saved on it, and the rules of PS21_NI.
     /// </summary>
     public class NetworkTests
     {
@@ -48,10 +48,10 @@ namespace PS21_Configuration.Tests
 
                     Ui.Run(() => Volume.Value = 100);
                     Assert.True(Amp.WaitForLog("<- =sov:-28!"));
-                    Action<string> UserPreset3 = Button => Ui.Menu(Form, "UserPresetsToolStripMenuItem_Click", "UserPresets", Shown =>
+                    Action<string> UserPreset3 = Choice => Ui.Menu(Form, "UserPresetsToolStripMenuItem_Click", "UserPresets", Shown =>
                     {
                         Ui.Get<RadioButton>(Shown, "UserPreset3RadioButton").Checked = true;
-                        Ui.Get<Button>(Shown, "UserPresets" + Button + "Button").PerformClick();
+                        Ui.Get<Button>(Shown, "UserPresets" + Choice + "Button").PerformClick();
                     });
                     UserPreset3("Save");
                     Assert.True(Amp.WaitForLog("<- =ssprs:3!"));

@@ -11,8 +11,8 @@ using Xunit;
 namespace PS21_Configuration.Tests
 {
     /// <summary>
-    /// USB link (job 3): the amplifier of the USB stand-in read into the window, a control
-    /// change sent to it, unplug and plug, the Serial and Network dialogs over USB (jobs 8, 9),
+    /// USB link: the amplifier of the USB stand-in read into the window, a control
+    /// change sent to it, unplug and plug, the Serial and Network dialogs over USB,
     /// and the report encodings the link rests on.
     /// </summary>
     public class UsbTests
@@ -71,7 +71,7 @@ namespace PS21_Configuration.Tests
             try
             {
                 Form = Ui.StartMainForm();
-                string Amplifier = Usb.Settings(Form, "GetAmpSettings");
+                string AmpSettings = Usb.Settings(Form, "GetAmpSettings");
 
                 Usb.Plug("none");
                 Assert.True(Ui.WaitFor(() => Usb.Light(Form) == Color.White));
@@ -81,7 +81,7 @@ namespace PS21_Configuration.Tests
 
                 Usb.Plug("amp");
                 Assert.True(Ui.WaitFor(() => Usb.Light(Form) == Color.Lime));
-                Assert.Equal(Amplifier, Usb.Settings(Form, "GetGUISettings"));
+                Assert.Equal(AmpSettings, Usb.Settings(Form, "GetGUISettings"));
                 Assert.EndsWith("2.03", Usb.Versions(Form)[0]);
                 Assert.False(Ui.Run(() => Ui.Get<Control>(Form, "SerialPortComboBox").Enabled || Ui.Get<Control>(Form, "NetworkIpAddressInput").Enabled));
             }
@@ -135,11 +135,11 @@ namespace PS21_Configuration.Tests
                 Form = Ui.StartMainForm();
                 SerialPortConfig Config = Ui.Get<SerialPortConfig>(Form, "m_SerialPortConfigForm");
                 ComboBox Baud = Ui.Get<ComboBox>(Config, "BaudRateComboBox"), Format = Ui.Get<ComboBox>(Config, "DataFormatComboBox");
-                Action<int, int, string> Answer = (BaudIndex, FormatIndex, Button) => Ui.Menu(Form, "SerialToolStripMenuItem_Click", "SerialPortConfig", Dialog =>
+                Action<int, int, string> Answer = (BaudIndex, FormatIndex, ButtonName) => Ui.Menu(Form, "SerialToolStripMenuItem_Click", "SerialPortConfig", Dialog =>
                 {
                     Baud.SelectedIndex = BaudIndex;
                     Format.SelectedIndex = FormatIndex;
-                    Ui.Get<Button>(Dialog, Button).PerformClick();
+                    Ui.Get<Button>(Dialog, ButtonName).PerformClick();
                 });
                 Assert.Equal((4, 2), Ui.Run(() => (Baud.SelectedIndex, Format.SelectedIndex)));
 
