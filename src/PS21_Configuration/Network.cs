@@ -1,6 +1,7 @@
 // System dependancies
 using System;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace PS21_Configuration
 {
@@ -115,13 +116,15 @@ namespace PS21_Configuration
         /// </summary>
         public void Close()
         {
-            if (m_TcpClient != null)
+            // take the link first, so that a pending read ending on another thread while it closes finds it closed
+            TcpClient Client = Interlocked.Exchange(ref m_TcpClient, null);
+            if (Client != null)
             {
                 try
                 {
-                    if (m_TcpClient.GetStream() != null)
+                    if (Client.GetStream() != null)
                     {
-                        m_TcpClient.GetStream().Close();
+                        Client.GetStream().Close();
                     }
                 }
                 catch (Exception ex)
@@ -135,8 +138,7 @@ namespace PS21_Configuration
                 finally
                 {
                     // close the socket even when it is no longer connected (GetStream throws then)
-                    m_TcpClient.Close();
-                    m_TcpClient = null;
+                    Client.Close();
                 }
             }
 
